@@ -18,9 +18,9 @@ public class DrawCmp : MonoBehaviour {
 
 	void OnPostRender() {
 		// Nothing is loaded, updated or drawn while ad drawing is switched off.
-		if (!TalriNix.SDK.ForwardClasses.ServerAD.Draw) return;
+		if (!TalriNix.SDK.Components.CoreCmp.SDKDraw) return;
 
-		if (TalriNix.SDK.ForwardClasses.Core.initialized()) {
+		if (TalriNix.SDK.ForwardClasses.Core.Initialized()) {
 			TalriNix.SDK.ForwardClasses.Core.update();
 			TalriNix.SDK.ForwardClasses.Core.draw();
 		} else {

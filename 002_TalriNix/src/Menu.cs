@@ -1888,7 +1888,7 @@ public class Menu : MonoBehaviour {
 
 		HiglightButtonWhenJoystickWasReconnected();
 		PausGameWhenJoystickWasDisconnected();
-		isBlockMenuTouch = TalriNix.SDK.Core.TouchLocked();
+		isBlockMenuTouch = TalriNix.SDK.ForwardClasses.Core.TouchLocked();
 
 		if (gsPaymentThread != null && gsPaymentThread.Update()) {
 			gsPaymentThread = null;
@@ -3026,14 +3026,14 @@ public class Menu : MonoBehaviour {
 	}
 
 
-	[AOT.MonoPInvokeCallback(typeof(TalriNix.SDK.ProfileManager.PurchaseStateDelegate))]
-	public static void BuyChallBack( int product, TalriNix.SDK.ProfileManager.PurchaseStates state, Dictionary<string, string> dict ) {
+	[AOT.MonoPInvokeCallback(typeof(TalriNix.SDK.ForwardClasses.ProfileManager.PurchaseStateDelegate))]
+	public static void BuyChallBack( int product, TalriNix.SDK.ForwardClasses.ProfileManager.PurchaseStates state, Dictionary<string, string> dict ) {
 		Debug.Log("BuyChallBack! (priduct = " + product + " state = " + state + ")");
 		if (TalriNix.SDK.Properties.Get("IsWildtangent", string.Empty) == string.Empty){
 			return;
 		}
 
-		if (state != TalriNix.SDK.ProfileManager.PurchaseStates.DONE) {
+		if (state != TalriNix.SDK.ForwardClasses.ProfileManager.PurchaseStates.DONE) {
 			return;
 		}
 
@@ -3092,11 +3092,11 @@ public class Menu : MonoBehaviour {
 		PlayerPrefs.Save();
 	}
 
-	public static void BuyLevel( int product, TalriNix.SDK.ProfileManager.PurchaseStates state, Dictionary<string, string> dict ) {
+	public static void BuyLevel( int product, TalriNix.SDK.ForwardClasses.ProfileManager.PurchaseStates state, Dictionary<string, string> dict ) {
 		if (TalriNix.SDK.Properties.Get("IsWildtangent", string.Empty) != "1"){
 			return;
 		}
-		if (state != TalriNix.SDK.ProfileManager.PurchaseStates.DONE){
+		if (state != TalriNix.SDK.ForwardClasses.ProfileManager.PurchaseStates.DONE){
 			return;
 		}
 		isAdv = false;
@@ -3148,8 +3148,8 @@ public class Menu : MonoBehaviour {
 		Menu.NeedUpdate = true;
 	}
 
-	public static void BuyLockScreen( int product, TalriNix.SDK.ProfileManager.PurchaseStates state, Dictionary<string, string> dict ) {
-		if (state != TalriNix.SDK.ProfileManager.PurchaseStates.DONE){
+	public static void BuyLockScreen( int product, TalriNix.SDK.ForwardClasses.ProfileManager.PurchaseStates state, Dictionary<string, string> dict ) {
+		if (state != TalriNix.SDK.ForwardClasses.ProfileManager.PurchaseStates.DONE){
 			Banners.gameState = Banners.state.garage;
 			return;
 		}
@@ -3267,9 +3267,9 @@ public class Menu : MonoBehaviour {
 				JbReturnToSelectMap();
 				unblock_level.SetActive(false);
 				if (TalriNix.SDK.Properties.Get("IsWildtangent", string.Empty) == "1"){
-					TalriNix.SDK.ProfileManager.purchaseProduct(6, null);
+					TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(6, null);
 				}else{
-					TalriNix.SDK.ProfileManager.purchaseProduct(3, null);
+					TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(3, null);
 				}
 			break;
 			case "donate":
@@ -3301,9 +3301,9 @@ public class Menu : MonoBehaviour {
 					GsdkStartPurchase(0, "com.talrinix.zombiederby.coins1");
 				}else{
 					if (is_iOS){
-						TalriNix.SDK.ProfileManager.purchaseProduct(1, null);
+						TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(1, null);
 					}
-					TalriNix.SDK.ProfileManager.purchaseProduct(1, null);
+					TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(1, null);
 				}
 			break;
 			case "don_ok_1_ios":
@@ -3311,9 +3311,9 @@ public class Menu : MonoBehaviour {
 				if( Assets.Scripts.GSsdk.GsSdk.IsAvailable() ){
 					GsdkStartPurchase(1, "com.talrinix.zombiederby.coins2");
 				}else if (is_iOS){
-					TalriNix.SDK.ProfileManager.purchaseProduct(2, null);
+					TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(2, null);
 				}else{
-					TalriNix.SDK.ProfileManager.purchaseProduct(2, null);
+					TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(2, null);
 				}
 			break;
 			case "don_ok_2_ios":
@@ -3325,9 +3325,9 @@ public class Menu : MonoBehaviour {
 				if( Assets.Scripts.GSsdk.GsSdk.IsAvailable() ){
 					GsdkStartPurchase(2, "com.talrinix.zombiederby.coins3");
 				}else if (is_iOS){
-					TalriNix.SDK.ProfileManager.purchaseProduct(3, null);
+					TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(3, null);
 				}else{
-					TalriNix.SDK.ProfileManager.purchaseProduct(5, null);
+					TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(5, null);
 				}
 			break;
 
@@ -3373,18 +3373,18 @@ public class Menu : MonoBehaviour {
 			case "don_ok_3_ios":
 			case "don_ok_all_android": // Open all levels donate button
 				if (is_iOS){
-					TalriNix.SDK.ProfileManager.purchaseProduct(4, null);
+					TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(4, null);
 				}else{
-					TalriNix.SDK.ProfileManager.purchaseProduct(3, null);
+					TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(3, null);
 				}
 				Menu.NeedUpdate = true;
 			break;
 			case "don_ok_adv": // Remove banners
 				Banners.gameState = Banners.state.DonateMenu;
-				TalriNix.SDK.ProfileManager.purchaseProduct(4, null);
+				TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(4, null);
 			break;
 			case "don_adv_ios":
-				TalriNix.SDK.ProfileManager.purchaseProduct(0, null);
+				TalriNix.SDK.ForwardClasses.ProfileManager.purchaseProduct(0, null);
 				Menu.NeedUpdate = true;
 			break;
 
@@ -3599,11 +3599,11 @@ public class Menu : MonoBehaviour {
 						UpdateRating();
 						break;
 					}
-					if ( TalriNix.SDK.Natives.NetworkSupported(TalriNix.SDK.ProfileManager.SocialNetworkProfiler.YOURCRAFT)) {
-						TalriNix.SDK.Natives.SubmitScores(0, _score, TalriNix.SDK.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
-						TalriNix.SDK.Natives.SubmitScores(1, PlayerPrefs.GetInt("ach_1"), TalriNix.SDK.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
-						TalriNix.SDK.ProfileManager.registerGetScoresCallBack(new TalriNix.SDK.ProfileManager.GetScoresCallBack(UpdateScores));
-						TalriNix.SDK.Natives.GetScores(1, TalriNix.SDK.ProfileManager.SocialNetworkProfiler.YOURCRAFT, 0, 5, 3, 1, true, true);
+					if ( TalriNix.SDK.Natives.NetworkSupported(TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetworkProfiler.YOURCRAFT)) {
+						TalriNix.SDK.Natives.SubmitScores(0, _score, TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
+						TalriNix.SDK.Natives.SubmitScores(1, PlayerPrefs.GetInt("ach_1"), TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
+						TalriNix.SDK.ForwardClasses.ProfileManager.registerGetScoresCallBack(new TalriNix.SDK.ForwardClasses.ProfileManager.GetScoresCallBack(UpdateScores));
+						TalriNix.SDK.Natives.GetScores(1, TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetworkProfiler.YOURCRAFT, 0, 5, 3, 1, true, true);
 					}
 				}
 			break;
@@ -3622,10 +3622,10 @@ public class Menu : MonoBehaviour {
 					UpdateRating();
 					break;
 				}
-				TalriNix.SDK.Natives.SubmitScores(0, _score, TalriNix.SDK.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
-				TalriNix.SDK.Natives.SubmitScores(1, PlayerPrefs.GetInt("ach_1"), TalriNix.SDK.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
-				TalriNix.SDK.ProfileManager.registerGetScoresCallBack(new TalriNix.SDK.ProfileManager.GetScoresCallBack(UpdateScores));
-				TalriNix.SDK.Natives.GetScores(0, TalriNix.SDK.ProfileManager.SocialNetworkProfiler.YOURCRAFT, 0, 5, 3, 1, true, true);
+				TalriNix.SDK.Natives.SubmitScores(0, _score, TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
+				TalriNix.SDK.Natives.SubmitScores(1, PlayerPrefs.GetInt("ach_1"), TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
+				TalriNix.SDK.ForwardClasses.ProfileManager.registerGetScoresCallBack(new TalriNix.SDK.ForwardClasses.ProfileManager.GetScoresCallBack(UpdateScores));
+				TalriNix.SDK.Natives.GetScores(0, TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetworkProfiler.YOURCRAFT, 0, 5, 3, 1, true, true);
 			break;
 			case "rating_right":
 				if (rating_current == 1) {
@@ -3642,10 +3642,10 @@ public class Menu : MonoBehaviour {
 					UpdateRating();
 					break;
 				}
-				TalriNix.SDK.Natives.SubmitScores(0, _score, TalriNix.SDK.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
-				TalriNix.SDK.Natives.SubmitScores(1, PlayerPrefs.GetInt("ach_1"), TalriNix.SDK.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
-				TalriNix.SDK.ProfileManager.registerGetScoresCallBack(new TalriNix.SDK.ProfileManager.GetScoresCallBack(UpdateScores));
-				TalriNix.SDK.Natives.GetScores(1, TalriNix.SDK.ProfileManager.SocialNetworkProfiler.YOURCRAFT, 0, 5, 3, 1, true, true);
+				TalriNix.SDK.Natives.SubmitScores(0, _score, TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
+				TalriNix.SDK.Natives.SubmitScores(1, PlayerPrefs.GetInt("ach_1"), TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetworkProfiler.YOURCRAFT, true, true);
+				TalriNix.SDK.ForwardClasses.ProfileManager.registerGetScoresCallBack(new TalriNix.SDK.ForwardClasses.ProfileManager.GetScoresCallBack(UpdateScores));
+				TalriNix.SDK.Natives.GetScores(1, TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetworkProfiler.YOURCRAFT, 0, 5, 3, 1, true, true);
 			break;
 			case "rating_exit":
 				ToNextMenu(main_menu);
@@ -3691,27 +3691,27 @@ public class Menu : MonoBehaviour {
 				TalriNix.SDK.ForwardClasses.Analytics.Track("Vkontakte", null);
 				PlayerPrefs.Save();
 				if (SDKMain.sdk_init) {
-					TalriNix.SDK.ProfileManager.openExternalNetworkURL(TalriNix.SDK.ProfileManager.SocialNetwork.EXTERNAL_NETWORK_VKONTAKTE);
+					TalriNix.SDK.ForwardClasses.ProfileManager.openExternalNetworkURL(TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetwork.EXTERNAL_NETWORK_VKONTAKTE);
 				}
 			break;
 		case "main_fb":
 			TalriNix.SDK.ForwardClasses.Analytics.Track("Facebook", null);
 			PlayerPrefs.Save();
 			if (SDKMain.sdk_init) {
-				TalriNix.SDK.ProfileManager.openExternalNetworkURL(TalriNix.SDK.ProfileManager.SocialNetwork.EXTERNAL_NETWORK_FACEBOOK);
+				TalriNix.SDK.ForwardClasses.ProfileManager.openExternalNetworkURL(TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetwork.EXTERNAL_NETWORK_FACEBOOK);
 			}
 			break;
 		case "main_twitter":
 			TalriNix.SDK.ForwardClasses.Analytics.Track("Twitter", null);
 			PlayerPrefs.Save();
 			if (SDKMain.sdk_init) {
-				TalriNix.SDK.ProfileManager.openExternalNetworkURL(TalriNix.SDK.ProfileManager.SocialNetwork.EXTERNAL_NETWORK_TWITTER);
+				TalriNix.SDK.ForwardClasses.ProfileManager.openExternalNetworkURL(TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetwork.EXTERNAL_NETWORK_TWITTER);
 			}
 
 			break;
 			case "main_rss":
 				PlayerPrefs.Save();
-				if (TalriNix.SDK.Core.Initialized()) {
+				if (TalriNix.SDK.ForwardClasses.Core.Initialized()) {
 					TalriNix.SDK.ForwardClasses.ServerArticles.init(0, null);
 					TalriNix.SDK.ForwardClasses.ServerArticles.show();
 				}

@@ -41,14 +41,14 @@ public class SDKMain : MonoBehaviour {
     
 	private void InitProfile()
 	{ 
-		if(TalriNix.SDK.Core.Initialized() && !sdk_init)
+		if(TalriNix.SDK.ForwardClasses.Core.Initialized() && !sdk_init)
 		{
-			TalriNix.SDK.ProfileManager.createProfile();
+			TalriNix.SDK.ForwardClasses.ProfileManager.createProfile();
 			TalriNix.SDK.ForwardClasses.ServerArticles.init(0, null); 
 			sdk_init = true;
 			setSysLang ();
 			// Registered after the profile exists so purchase results have a profile to land on.
-			TalriNix.SDK.ProfileManager.registerPurchaseCallback(Menu.BuyChallBack);
+			TalriNix.SDK.ForwardClasses.ProfileManager.registerPurchaseCallback(Menu.BuyChallBack);
 			if(ShowBanners){
 				StartCoroutine(Init3RD());
 			} else {

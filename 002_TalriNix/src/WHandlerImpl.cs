@@ -1,5 +1,5 @@
 using UnityEngine;
-using WPresage;
+using static WPresage;
 
 /** WPresage.IADHandler interface implementation to receive interstitial callbacks **/
 public class WHandlerImpl : IADHandler

@@ -1,10 +1,10 @@
 using System;
 using TalriNix.SDK.ForwardClasses;
 
-namespace TalriNix.SDK
+namespace TalriNix.SDK.ForwardClasses
 {
 	public class Analytics {
-		public static void track(string event_name, string event_params = null) {
+		public static void Track(string event_name, string event_params = null) {
 			UnityEngine.Debug.Log("******* [Analytics::track] EVENT : " + event_name + " *******");
 
 			Utils.IntPtrWriter event_name_writer = new Utils.IntPtrWriter();
@@ -13,11 +13,11 @@ namespace TalriNix.SDK
 			// A null or empty parameter string is passed to native code as a null pointer instead
 			// of an empty string.
 			if (string.IsNullOrEmpty(event_params)) {
-				Natives.analyticsTrack(event_name_writer.ptr(), IntPtr.Zero);
+				TalriNix.SDK.Natives.analyticsTrack(event_name_writer.ptr(), IntPtr.Zero);
 			} else {
 				Utils.IntPtrWriter event_params_writer = new Utils.IntPtrWriter();
 				event_params_writer.allocateString(event_params);
-				Natives.analyticsTrack(event_name_writer.ptr(), event_params_writer.ptr());
+				TalriNix.SDK.Natives.analyticsTrack(event_name_writer.ptr(), event_params_writer.ptr());
 				// Each native string buffer is released only after the native call has returned.
 				event_params_writer.release();
 			}

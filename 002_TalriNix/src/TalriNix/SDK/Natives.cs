@@ -190,7 +190,7 @@ namespace TalriNix.SDK
 		public static bool serverADGetBannerVisible(ServerAD.BannerType BannerType)
 		{
 			if (!Available()) return false;
-			return BannerType == ServerAD.BannerType.SMALL
+			return BannerType == ServerAD.BannerType.BANNER_TYPE_SIMPLE
 				? nativeGetServerAdSmallBanerVisible()
 				: nativeGetServerAdFullScreenBanerVisible();
 		}
@@ -668,7 +668,7 @@ namespace TalriNix.SDK
 		
 		internal static int profileNewProfile(String name)
 		{	
-			IntPtr nameUtf = Utils.StringToUtf(name); 
+			IntPtr nameUtf = Tools.Utils.StringToUtf(name); 
 			int ret = -1;		
 			if(Available()) {
 				ret = nativeProfileNewProfile(nameUtf);			
@@ -686,7 +686,7 @@ namespace TalriNix.SDK
         {
             if (!Available()) return false;
 
-            IntPtr new_name_utf8_ptr = Utils.StringToUtf(new_name);
+            IntPtr new_name_utf8_ptr = Tools.Utils.StringToUtf(new_name);
             bool res = nativeProfileRenameActiveProfile(new_name_utf8_ptr);
             Marshal.FreeHGlobal(new_name_utf8_ptr);
             return res;
@@ -1453,8 +1453,8 @@ namespace TalriNix.SDK
         private static extern void nativeSocialNetworkInvite(int network, IntPtr userId, IntPtr InvMessage, bool progressBar, bool ErrorMessage);
         public static void profileSocialNetworkInvite(int network, string message, bool progressBar, bool ErrorMessage, SNUser user)
         {
-            IntPtr user_id_ptr = Utils.StringToUtf(user.id);
-            IntPtr message_ptr = Utils.StringToUtf(message);
+            IntPtr user_id_ptr = Tools.Utils.StringToUtf(user.id);
+            IntPtr message_ptr = Tools.Utils.StringToUtf(message);
             nativeSocialNetworkInvite(network, user_id_ptr, message_ptr, progressBar, ErrorMessage);
             Debug.Log("nativeSocialNetworkInvite native fin? clear memory...");
 
@@ -1572,7 +1572,7 @@ namespace TalriNix.SDK
         public static void ShowPopUp(string message)
         {
             if(!Available()) return;
-            IntPtr message_ptr = Utils.StringToUtf(message);
+            IntPtr message_ptr = Tools.Utils.StringToUtf(message);
             nativeShowPopUp(message_ptr);
             Marshal.FreeHGlobal(message_ptr);
         }
@@ -1611,8 +1611,8 @@ namespace TalriNix.SDK
 
             int Index = 0;
             foreach (KeyValuePair<string, string> pair in properties) {
-                KeyIPtrs[Index] = Utils.StringToUtf(pair.Key);
-                ValueIPtrs[Index] = Utils.StringToUtf(pair.Value);
+                KeyIPtrs[Index] = Tools.Utils.StringToUtf(pair.Key);
+                ValueIPtrs[Index] = Tools.Utils.StringToUtf(pair.Value);
                 Index++;
             }
 

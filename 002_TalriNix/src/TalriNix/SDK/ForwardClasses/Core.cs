@@ -12,11 +12,11 @@ namespace TalriNix.SDK.ForwardClasses {
         const int HC_RESULT_EXIT = 2;
         #endregion
 
-        public static bool touch_locked() {
+        public static bool TouchLocked() {
             return touch_locked_;
         }
 
-        public static bool initialized() {
+        public static bool Initialized() {
             return initialized_;
         }
 

@@ -27,6 +27,7 @@ namespace TalriNix.SDK.ForwardClasses
             PURCHASE_STATE_PURCHASING,
             PURCHASE_STATE_REFUNDED,
             PURCHASE_STATE_WAITING,
+            DONE = PURCHASE_STATE_PURCHASED,
         };
 
         public delegate void LoadDelegate(byte[] data);
@@ -58,6 +59,71 @@ namespace TalriNix.SDK.ForwardClasses
         public delegate System.IntPtr SaveInternalDelegate();
         public delegate void SubmitScoresInternalDelegate(int error, int record_id, int global_pos, int mounth_pos, int week_pos);
         public delegate void GetScoresInternalDelegate(int error, System.IntPtr positions, System.IntPtr names, System.IntPtr records);
+
+        /// <summary>
+        /// Ids of the newer SDK's calls; their values go to native code as ints.
+        /// </summary>
+        public static class SocialNetwork
+        {
+            public const int EXTERNAL_NETWORK_VKONTAKTE = ProfileManager.EXTERNAL_NETWORK_VKONTAKTE;
+            public const int EXTERNAL_NETWORK_FACEBOOK = ProfileManager.EXTERNAL_NETWORK_FACEBOOK;
+            public const int EXTERNAL_NETWORK_TWITTER = ProfileManager.EXTERNAL_NETWORK_TWITTER;
+        }
+        public enum SocialNetworkProfiler { YOURCRAFT }
+        public enum FriendListFilter { ALL }
+
+        public delegate void PurchaseStateDelegate(int product, PurchaseStates state, System.Collections.Generic.Dictionary<string, string> data);
+        public delegate void GetScoresCallBack(int error, Scores[] scores);
+
+        public delegate void PurchaseStateInternalDelegate(int product, int state);
+        public delegate void GetScoresInternalCallBack(int error, System.IntPtr positions, System.IntPtr names, System.IntPtr records);
+        public delegate void SynchAchievementsInternalCallBack(int error);
+        public delegate void RegisterProductsInfoLoadedDelegateInternal(int error);
+        public delegate void ShowAchievementsCallBack(int error);
+        public delegate void NetworkResultCallback(int network, int error);
+        public delegate void FriedListCallback(int error, System.IntPtr friends);
+        public delegate void SubmitScoreCallBack(int error, int table_id);
+        public delegate void nativeSocialDataCallBack(int error, System.IntPtr data);
+        public delegate void GetOffersInternalCallbackDelegate(int error);
+        public delegate void internalBonusesDelegate(int bonus);
+        public delegate void GetServerTimeDelegate(long time);
+
+        static PurchaseStateDelegate purchase_state_;
+
+        public static void registerPurchaseCallback(PurchaseStateDelegate cb)
+        {
+            purchase_state_ = cb;
+            TalriNix.SDK.Natives.profileRegisterPurchaseCallback(purchaseStateCallback);
+        }
+
+        [AOT.MonoPInvokeCallback(typeof(PurchaseStateInternalDelegate))]
+        private static void purchaseStateCallback(int product, int state)
+        {
+            if (purchase_state_ != null)
+            {
+                purchase_state_(product, (PurchaseStates) state, null);
+            }
+        }
+
+        public static bool purchaseProduct(int product, System.Collections.Generic.Dictionary<string, string> additional_data)
+        {
+            return TalriNix.SDK.Natives.profilePurchaseProduct(product, additional_data);
+        }
+
+        public static int createProfile()
+        {
+            return TalriNix.SDK.Natives.profileNewProfile(string.Empty);
+        }
+
+        /// <summary>
+        /// The rows arrive through getScoresCallback, which reads the three native arrays.
+        /// </summary>
+        public static void registerGetScoresCallBack(GetScoresCallBack cb)
+        {
+            get_scores_result_ = (error, p, n, r) => cb(error, p == null ? new Scores[0]
+                : p.Select((position, i) => new Scores { Position = position, Name = n[i], Score = r[i] }).ToArray());
+            TalriNix.SDK.Natives.RegisterOnGetScoresCallBack(getScoresCallback);
+        }
 
         public static void registerLoadCallback(LoadDelegate cb)
 		{

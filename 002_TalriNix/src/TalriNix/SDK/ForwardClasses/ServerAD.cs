@@ -73,7 +73,7 @@ namespace TalriNix.SDK.ForwardClasses {
             
             if(initialized_) return;
             
-            Natives.serverAdParamsInit(BannerType, move_type, align, 
+            TalriNix.SDK.Natives.serverAdParamsInit(BannerType, move_type, align, 
                 showTime, hideTime, 
                 appearTime, disappearTime, 
                 horizontalMoveBack, singleBannerKeep, x, y);

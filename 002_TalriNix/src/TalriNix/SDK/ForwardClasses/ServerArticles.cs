@@ -58,7 +58,7 @@ namespace TalriNix.SDK.ForwardClasses {
             SACB = init_callback;
             // Repeated init calls before the callback arrives are not blocked, because Initialized
             // is still false.
-            Natives.serverArticlesInit(chanel, InitCallBack);
+            TalriNix.SDK.Natives.serverArticlesInit(chanel, InitCallBack);
         }//func
 
 
