@@ -3170,6 +3170,7 @@ public class Menu : MonoBehaviour {
 		}
 		last_gui = null;
 
+		int _score;
 		switch (butt_name) {
 			case "close_LanlazoSplash":
 				LanlazoSplash.SetActive(false);
@@ -3590,7 +3591,7 @@ public class Menu : MonoBehaviour {
 				}else {
 					rating_current = 1;
 					ToNextMenu(rating_window);
-					int _score = PlayerPrefs.GetInt("Level3") + PlayerPrefs.GetInt("Level4") + PlayerPrefs.GetInt("Level5") + PlayerPrefs.GetInt("Level6") + PlayerPrefs.GetInt("Level7");
+					_score = PlayerPrefs.GetInt("Level3") + PlayerPrefs.GetInt("Level4") + PlayerPrefs.GetInt("Level5") + PlayerPrefs.GetInt("Level6") + PlayerPrefs.GetInt("Level7");
 					rating_positon.text = "";
 					rating_nickname.text = "";
 					rating_scores.text = "";

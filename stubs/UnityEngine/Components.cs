@@ -13,7 +13,11 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
+		Color32[] pixels;
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height) { }
+		public void SetPixels32(Color32[] colors) { pixels = colors; }
+		public void Apply() { }
 	}
 
 	public class RenderTexture : Texture
@@ -78,9 +82,17 @@ namespace UnityEngine
 		public Color color = Color.white;
 	}
 
+	public class Font : Object
+	{
+		public Material material = new Material();
+	}
+
 	public class GUIText : Behaviour
 	{
 		public string text = string.Empty;
+		public Font font;
+		public int fontSize;
+		public Vector2 pixelOffset;
 	}
 
 	public class TextAsset : Object

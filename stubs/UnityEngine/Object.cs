@@ -69,7 +69,13 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
+		public HideFlags hideFlags;
+
 		public GameObject() : this("New Game Object") { }
+		public GameObject(string name, params Type[] components) : this(name)
+		{
+			foreach (Type t in components) AddComponent(t);
+		}
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -291,6 +297,8 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+	[Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
