@@ -256,6 +256,12 @@ namespace UnityEngine
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value, up); } }
 
+		internal override void CopyFields(Component src, Dictionary<object, object> map)
+		{
+			Transform t = (Transform) src;
+			localPosition = t.localPosition; localRotation = t.localRotation; localScale = t.localScale;
+		}
+
 		public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
 		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z); }
 	}

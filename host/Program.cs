@@ -1,0 +1,170 @@
+// The start: a console program that does Unity's part and no more. It registers the scenes,
+// loads the first, runs frames and turns lines of standard input into a player's input.
+//
+//   Host [--assets DIR] [--resources DIR] [--prefs FILE] [--language CULTURE]
+//
+// Commands, one a line: tap NAME | drag NAME DX DY | key NAME | pad connect|disconnect|BUTTON
+// | message OBJECT METHOD ARG | touch A B | frames N | show | prefs
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		static string Root()
+		{
+			for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
+				if (Directory.Exists(Path.Combine(dir, "002_TalriNix"))) return Path.Combine(dir, "002_TalriNix");
+			return "002_TalriNix";
+		}
+
+		public static int Main(string[] args) { return Run(args, Console.In, Console.Out); }
+
+		/// <summary>Starts the game with the options, then plays the commands from input.</summary>
+		public static int Run(string[] args, TextReader input, TextWriter output)
+		{
+			Player.Reset();
+			Application.streamingAssetsPath = Path.Combine(Root(), "StreamingAssets");
+			Resources.path = Path.Combine(Root(), "Resources");
+			PlayerPrefs.path = "playerprefs.txt";
+			for (int i = 0; i + 1 < args.Length; i += 2)
+			{
+				switch (args[i])
+				{
+					case "--assets": Application.streamingAssetsPath = args[i + 1]; break;
+					case "--resources": Resources.path = args[i + 1]; break;
+					case "--prefs": PlayerPrefs.path = args[i + 1]; break;
+					case "--language": CultureInfo.CurrentUICulture = new CultureInfo(args[i + 1]); break;
+					default: output.WriteLine("unknown option " + args[i]); return 2;
+				}
+			}
+			PlayerPrefs.Reload();
+			Player.Reporter = line => output.WriteLine("> " + line);
+			Amazon.GameCircle.GameCircleConfig.AchievementIds = Menu.AmazonAchievementsId.Skip(1).ToList();
+			Scenes.Register();
+			Player.Load(0);
+			string line;
+			while ((line = input.ReadLine()) != null && !Application.quitRequested)
+			{
+				line = line.Trim();
+				if (line.Length == 0 || line.StartsWith("#")) continue;
+				if (!Execute(line, output)) output.WriteLine("? " + line);
+			}
+			return 0;
+		}
+
+		static void Frames(int n) { for (int i = 0; i < n; i++) Player.Frame(); }
+
+		/// <summary>A finger goes down on the object and comes up; then the frames the click takes.</summary>
+		static bool Tap(string name, float dx, float dy, int steps)
+		{
+			GameObject go = Scenes.Find(name) ?? GameObject.Find(name);
+			if (go == null || !go.activeInHierarchy) return false;
+			Vector2 at = Camera.main.WorldToScreenPoint(go.transform.position);
+			Input.touches.Add(new Touch { position = at, phase = TouchPhase.Began });
+			Player.Frame();
+			for (int i = 0; i < steps; i++)
+			{
+				at += new Vector2(dx / steps, dy / steps);
+				Input.touches.Add(new Touch { position = at, deltaPosition = new Vector2(dx / steps, dy / steps), phase = TouchPhase.Moved });
+				Player.Frame();
+			}
+			Input.touches.Add(new Touch { position = at, phase = TouchPhase.Ended });
+			Frames(8);
+			return true;
+		}
+
+		static bool Pad(string button)
+		{
+			switch (button)
+			{
+				case "connect": Input.joystickNames = new[] { "Gamepad" }; break;
+				case "disconnect": Input.joystickNames = new string[0]; break;
+				case "left": case "right": Input.axes["Horizontal"] = button == "left" ? -1 : 1; break;
+				case "up": case "down": Input.axes["Vertical"] = button == "down" ? -1 : 1; break;
+				case "steer-left": case "steer-right": Input.axes["Right Horizontal"] = button == "steer-left" ? -1 : 1; break;
+				default:
+					string[] keys = { "a", "b", "x", "y", "lb", "rb", "back", "start" };
+					int k = Array.IndexOf(keys, button);
+					if (k < 0) return false;
+					Input.keysDown.Add(KeyCode.JoystickButton0 + k);
+					Input.keysHeld.Add(KeyCode.JoystickButton0 + k);
+					break;
+			}
+			Player.Frame();
+			Input.axes.Clear();
+			Input.keysHeld.Clear();
+			Frames(8);
+			return true;
+		}
+
+		static bool Execute(string line, TextWriter output)
+		{
+			string[] w = line.Split(new[] { ' ' }, 4, StringSplitOptions.RemoveEmptyEntries);
+			switch (w[0])
+			{
+				case "tap":
+					if (w.Length < 2 || !Tap(w[1], 0, 0, 0)) output.WriteLine("no active " + (w.Length > 1 ? w[1] : "object"));
+					return true;
+				case "drag":
+					if (w.Length < 4 || !Tap(w[1], float.Parse(w[2], CultureInfo.InvariantCulture), float.Parse(w[3], CultureInfo.InvariantCulture), 5))
+						output.WriteLine("no active " + (w.Length > 1 ? w[1] : "object"));
+					return true;
+				case "key":
+					KeyCode key;
+					if (w.Length < 2 || !Enum.TryParse(w[1], true, out key)) return false;
+					Input.keysDown.Add(key);
+					Frames(8);
+					return true;
+				case "pad":
+					return w.Length > 1 && Pad(w[1]);
+				case "message":
+					GameObject target = w.Length > 2 ? GameObject.Find(w[1]) : null;
+					if (target == null) { output.WriteLine("no active " + (w.Length > 1 ? w[1] : "object")); return true; }
+					target.SendMessage(w[2], w.Length > 3 ? w[3] : null);
+					Frames(2);
+					return true;
+				case "touch":
+					GameObject a = w.Length > 2 ? GameObject.Find(w[1]) : null, b = w.Length > 2 ? GameObject.Find(w[2]) : null;
+					if (a == null || b == null) { output.WriteLine("no active " + (a == null ? w.ElementAtOrDefault(1) : w[2])); return true; }
+					Player.Touch(a, b);
+					Frames(1);
+					return true;
+				case "frames":
+					int n;
+					if (w.Length < 2 || !int.TryParse(w[1], out n)) return false;
+					Frames(n);
+					return true;
+				case "show":
+					Show(output);
+					return true;
+				case "objects":
+					foreach (GameObject go in Player.Objects) output.WriteLine(go.name + " " + go.activeInHierarchy + " " + string.Join(",", go.GetComponents<Component>().Select(c => c.GetType().Name)));
+					return true;
+				case "prefs":
+					foreach (var p in PlayerPrefs.All) output.WriteLine("pref " + p.Key + " = " + p.Value);
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>What a player sees: the scene, the open windows, the texts on them, the credits.</summary>
+		static void Show(TextWriter output)
+		{
+			output.WriteLine("scene " + Application.loadedLevel + " " + Application.loadedLevelName + ", state " + Banners.gameState);
+			output.WriteLine("windows " + string.Join(" ", Scenes.Windows()));
+			foreach (GameObject go in Player.Objects.Where(o => o.activeInHierarchy))
+			{
+				TextMesh text = go.GetComponent<TextMesh>();
+				if (text != null && text.text != string.Empty) output.WriteLine("text " + go.name + ": " + text.text.Replace("\n", "|"));
+			}
+			output.WriteLine("credits " + JCar.credits);
+			if (SoundScript.MenuMusic != null)
+				output.WriteLine("music menu " + (SoundScript.MenuMusic.isPlaying ? "on" : "off") + ", race " + (SoundScript.RaceMusic.isPlaying ? "on" : "off"));
+		}
+	}
+}
