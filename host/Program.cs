@@ -142,8 +142,10 @@ namespace Host
 				case "show":
 					Show(output);
 					return true;
-				case "objects":
-					foreach (GameObject go in Player.Objects) output.WriteLine(go.name + " " + go.activeInHierarchy + " " + string.Join(",", go.GetComponents<Component>().Select(c => c.GetType().Name)));
+				case "look":
+					GameObject seen = w.Length > 1 ? Scenes.Find(w[1]) ?? GameObject.Find(w[1]) : null;
+					if (seen == null) { output.WriteLine("no active " + (w.Length > 1 ? w[1] : "object")); return true; }
+					Look(seen, output);
 					return true;
 				case "prefs":
 					foreach (var p in PlayerPrefs.All) output.WriteLine("pref " + p.Key + " = " + p.Value);
@@ -152,11 +154,30 @@ namespace Host
 			return false;
 		}
 
+		/// <summary>One object as it stands: place, turn, look, sound, body and scripts.</summary>
+		static void Look(GameObject go, TextWriter output)
+		{
+			var parts = new System.Collections.Generic.List<string> { go.name, "at " + go.transform.position, "turned " + go.transform.rotation.eulerAngles,
+				"local " + go.transform.localPosition, go.activeInHierarchy ? "shown" : "hidden" };
+			if (go.renderer != null) parts.Add("color " + go.renderer.material.color + " offset " + go.renderer.material.mainTextureOffset);
+			if (go.GetComponent<MeshFilter>() != null) parts.Add("uv " + string.Join(" ", go.GetComponent<MeshFilter>().mesh.uv));
+			if (go.animation != null) parts.Add("animation " + go.animation.current);
+			if (go.rigidbody != null) parts.Add(go.rigidbody.IsSleeping() ? "asleep" : "awake, speed " + go.rigidbody.velocity.magnitude.ToString("F1", CultureInfo.InvariantCulture));
+			if (go.guiText != null) parts.Add("text " + go.guiText.text.Replace("\n", "|"));
+			if (go.audio != null) parts.Add("sound " + (go.audio.isPlaying ? "playing" : "still") + " x" + go.audio.plays);
+			AdMob banner = go.GetComponent<AdMob>();
+			if (banner != null) parts.Add("banner " + (banner.visible ? "visible" : "hidden"));
+			parts.Add("scripts " + string.Join(",", go.GetComponents<MonoBehaviour>().Select(m => m.GetType().Name + (m.enabled ? "" : "(off)"))));
+			output.WriteLine(string.Join("; ", parts));
+		}
+
 		/// <summary>What a player sees: the scene, the open windows, the texts on them, the credits.</summary>
 		static void Show(TextWriter output)
 		{
 			output.WriteLine("scene " + Application.loadedLevel + " " + Application.loadedLevelName + ", state " + Banners.gameState);
 			output.WriteLine("windows " + string.Join(" ", Scenes.Windows()));
+			output.WriteLine("buttons " + string.Join(" ", Scenes.Shown(true)));
+			output.WriteLine("images " + string.Join(" ", Scenes.Shown(false)));
 			foreach (GameObject go in Player.Objects.Where(o => o.activeInHierarchy))
 			{
 				TextMesh text = go.GetComponent<TextMesh>();

@@ -22,7 +22,8 @@ namespace Host
 			"track_strip: select_tutorial select_desert select_forest select_bagdad select_final select_field tr_tutorial",
 			"unblock_level: unblock_ok unblock_cancel tr_unblock_level",
 			"upgrades_icon: up_back donate up_go up_paint up_prev_car up_next_car buy_car buy_skin lock up_engine_buy up_wheels_buy up_fuel_buy up_saw_buy up_nitro_buy up_gun_buy"
-				+ " up_car_name up_car_cost your_credits buy_engine buy_wheels buy_fuel buy_saw buy_nitro buy_gun harv_hint_module fuel_panel bottom_buttons_standart tr_buy tr_don_item_text tr_harv_module_text",
+				+ " up_car_name up_car_cost your_credits buy_engine buy_wheels buy_fuel buy_saw buy_nitro buy_gun harv_hint_module fuel_panel bottom_buttons_standart tr_buy tr_don_item_text",
+			"harv_hint_module: tr_harv_module_text",
 			"fuel_panel: up_buy_global_fuel fuel_bar_line fuel_timer",
 			"fuel_buy_window: buy_fuel_cancel fuel_buy_block_bottom fuel_global_label fuel_car_label tr_fuel_info_title tr_fuel_global tr_fuel_car tr_fuel_station tr_global_fuel_count",
 			"fuel_buy_block_bottom: buy_global_fuel_1 buy_global_fuel_2 buy_global_fuel_3",
@@ -37,7 +38,7 @@ namespace Host
 				+ " tr_donate_all tr_donate_free tr_lanlazoTM",
 			"donate_lines_iOS: don_ok_3_ios don_ok_2_ios don_ok_1_ios don_ok_0_ios don_adv_ios don_free_coins tr_donate_adv_ios tr_donate_free_Ios",
 			"reset_carier: res_ok res_cancel",
-			"achievements: ach_cancel butt_share stats_rank tr_stats tr_rank_text",
+			"achievements: ach_cancel butt_share stats_rank tr_stats tr_rank_text achievements_left_center",
 			"share_window: share_vk share_fb share_twitter share_cancel",
 			"rating: rating_exit rating_left rating_right rating_title rating_positon rating_nickname rating_scores tr_rating_header_nickname tr_rating_header_scores",
 			"credits: c_exit credits_strip",
@@ -46,7 +47,7 @@ namespace Host
 			"jb_help: jhelp_ok tutorialObj",
 			"pause: p_continue p_sound p_music p_exit p_text_sound p_text_music pause_group_top pause_group_bottom tr_pause tr_exit tr_continue_",
 			"complete: day_garage restart complete_points level_complete_group complete_stars complete_stars_tutorial complete_group_top complete_group_bottom"
-				+ " distance kills total tr_results tr_distance tr_kills tr_coins tr_points",
+				+ " distance kills total finish_zombies tr_results tr_distance tr_kills tr_coins tr_points",
 			"final_window: f_exit tr_final_text tr_final_title",
 			"main_menu_loading: menu_loading tr_loading",
 			"gameplay_butons: butt_accel butt_fire butt_pause butt_nitro speed_text gui_ammo fire_armor_image lamp dist_car dist_progress arrow_1 arrow_2",
@@ -138,12 +139,12 @@ namespace Host
 			m.renderer_color_white = Color.white;
 			m.renderer_color_red = Color.red;
 			m.renderer_color_grey = new Color(0.5f, 0.5f, 0.5f, 1f);
-			m.icons_nitro = Blank(6); m.icons_gun = Blank(6); m.icons_otval = Blank(6); m.icons_wheels = Blank(9);
-			m.select_tracks_stars = Blank(4); m.tutorial_imgs = Blank(2);
+			m.icons_nitro = Blank("nitro", 6); m.icons_gun = Blank("gun", 6); m.icons_otval = Blank("otval", 6); m.icons_wheels = Blank("wheels", 9);
+			m.select_tracks_stars = Blank("stars", 4); m.tutorial_imgs = Blank("help", 2);
 			m.bar_a = new Material { name = "bar_a" }; m.bar_na = new Material { name = "bar_na" }; m.tutorialImg = new Material();
 		}
 
-		static Texture[] Blank(int n) { return Enumerable.Range(0, n).Select(i => (Texture) new Texture2D(1, 1)).ToArray(); }
+		static Texture[] Blank(string name, int n) { return Enumerable.Range(0, n).Select(i => (Texture) new Texture2D(1, 1) { name = name + i }).ToArray(); }
 
 		static GameObject prefabs;
 		static Dictionary<string, GameObject> named;
@@ -234,7 +235,7 @@ namespace Host
 			menu.TrialPayCMP = new GameObject("TrialPay", typeof(ZDTrialPay));
 			menu.SuperSonic = Inactive("SuperSonic");
 			new GameObject("logo", typeof(MeshRenderer), typeof(main_animation)).GetComponent<main_animation>().time_delitel = 2;
-			new GameObject("fps", typeof(GUIText), typeof(FPSCounter));
+			new GameObject("fps", typeof(GUIText), typeof(FPSCounter), typeof(FPSCmp));
 
 			Prefabs(menu);
 		}
@@ -390,6 +391,15 @@ namespace Host
 		{
 			if (named == null) return new string[0];
 			return Layout.Select(l => l.Split(':')[0]).Concat(Hidden).Distinct().Where(n => named[n] && named[n].activeInHierarchy).ToList();
+		}
+
+		/// <summary>Pictures and buttons of the menu on screen now, with their picture where it was set.</summary>
+		public static IEnumerable<string> Shown(bool buttons)
+		{
+			if (named == null) return new string[0];
+			var windows = new HashSet<string>(Layout.Select(l => l.Split(':')[0]).Concat(Hidden));
+			return named.Values.Where(go => go && go.activeInHierarchy && !windows.Contains(go.name) && Buttons.Contains(go.name) == buttons && go.GetComponent<TextMesh>() == null)
+				.Select(go => go.name + (go.renderer.material.mainTexture != null ? ":" + go.renderer.material.mainTexture.name : go.renderer.material.name != null ? ":" + go.renderer.material.name : "")).ToList();
 		}
 
 		/// <summary>A named object of the menu, if it is still there.</summary>

@@ -14,6 +14,7 @@ public class FPSCounter : MonoBehaviour
 
 	void Start(){
 	    gameObject.guiText.text = string.Empty;
+	    StartCoroutine(FPS());
 	}
 
 	IEnumerator FPS()
@@ -22,8 +23,7 @@ public class FPSCounter : MonoBehaviour
 	        // Capture frame-per-second
 	        int lastFrameCount = Time.frameCount;
 	        float lastTime = Time.realtimeSinceStartup;
-	        // Real time brackets the wait, so a changed time scale does not skew the rate; the
-	        // coroutine runs only once started elsewhere.
+	        // Real time brackets the wait, so a changed time scale does not skew the rate.
 	        yield return new WaitForSeconds(frequency);
 	        float timeSpan = Time.realtimeSinceStartup - lastTime;
 	        int frameCount = Time.frameCount - lastFrameCount;

@@ -16,7 +16,8 @@ namespace UnityEngine
 
 		public override string ToString() { return name; }
 
-		static bool Dead(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+		/// <summary>Destroyed, or a component made with new and never added to an object.</summary>
+		static bool Dead(Object o) { return ReferenceEquals(o, null) || o.destroyed || (o is Component && ((Component) o).gameObject == null); }
 		public static bool operator ==(Object a, Object b)
 		{
 			if (Dead(a) || Dead(b)) return Dead(a) && Dead(b);
