@@ -218,13 +218,13 @@ namespace Host
 			translate.menu = menu;
 			named["rating"].GetComponent<RatingScroll>().menu = menu;
 
-			// Objects beside the menu: services, the banner and the store's plug-ins.
+			// The plug-ins' objects stay with the menu, so that their callbacks reach it in every scene.
 			GameObject lanlazo = new GameObject("LanlazoAndroidObject", typeof(LanlazoManager));
+			lanlazo.transform.SetParent(root);
 			sdk.Lanlazo = lanlazo;
-			sdk.ChartBoost = Inactive("ChartBoost");
-			sdk.SponsorPayGO = Inactive("SponsorPay", typeof(SponsorPayZD), typeof(SponsorPayPluginMonoBehaviour));
-			GameObject amazon = Inactive("AmazonSdk", typeof(GameCircleCMP));
-			menu.AmazonSdk = amazon;
+			sdk.ChartBoost = Inactive("ChartBoost", root);
+			sdk.SponsorPayGO = Inactive("SponsorPay", root, typeof(SponsorPayZD), typeof(SponsorPayPluginMonoBehaviour));
+			menu.AmazonSdk = Inactive("AmazonSdk", root, typeof(GameCircleCMP));
 			GameObject banner = new GameObject("StateChanger", typeof(AdMob), typeof(StateChanger));
 			GameObject serverAd = named["SDKServerAD"];
 			serverAd.transform.SetParent(null);
@@ -233,16 +233,18 @@ namespace Host
 			menu.banner = banner;
 			new GameObject("MoneyTap", typeof(AdsSdk), typeof(MoneyTap));
 			menu.TrialPayCMP = new GameObject("TrialPay", typeof(ZDTrialPay));
-			menu.SuperSonic = Inactive("SuperSonic");
+			menu.TrialPayCMP.transform.SetParent(root);
+			menu.SuperSonic = Inactive("SuperSonic", root);
 			new GameObject("logo", typeof(MeshRenderer), typeof(main_animation)).GetComponent<main_animation>().time_delitel = 2;
 			new GameObject("fps", typeof(GUIText), typeof(FPSCounter), typeof(FPSCmp));
 
 			Prefabs(menu);
 		}
 
-		static GameObject Inactive(string name, params Type[] components)
+		static GameObject Inactive(string name, Transform parent, params Type[] components)
 		{
 			GameObject go = new GameObject(name, components);
+			go.transform.SetParent(parent);
 			go.SetActive(false);
 			return go;
 		}
