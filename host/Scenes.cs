@@ -155,7 +155,7 @@ namespace Host
 			prefabs = null;
 			Player.RegisterScene(0, "splash", () => { Camera("Main Camera"); new GameObject("splash").AddComponent<NextScene>(); });
 			Player.RegisterScene(1, "logo", BuildMenu);
-			Player.RegisterScene(2, "garage", () => Prop("garage_projector", typeof(ProjectorFollow)));
+			Player.RegisterScene(2, "garage", () => Prop("garage"));
 			for (int level = 3; level <= 7; level++) Player.RegisterScene(level, "track" + level, BuildTrack);
 		}
 
