@@ -32,6 +32,7 @@ namespace Host
 			"pre_donate_window: pre_donate_ok pre_donate_cancel tr_pre_donate",
 			"select_car_skin: skin_default skin_pro skin_arrow_0 skin_arrow_1 tr_skin_title",
 			"window_lock_car: close_car_ok title_lock_car",
+			"upgrades_icon: tutorial_garage",
 			"tutorial_garage: tr_tutorial_garage tr_tutorial_garage_2",
 			"donate_window: donate_cancel tmzp_giftcenter donate_lines_android donate_lines_iOS",
 			"donate_lines_android: don_ok_all_android don_ok_2_android don_ok_1_android don_ok_0_android don_ok_3_android don_ok_Thumz_android don_ok_4_android don_ok_adv"

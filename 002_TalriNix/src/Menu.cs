@@ -1898,7 +1898,7 @@ public class Menu : MonoBehaviour {
 	void HiglightButtonWhenJoystickWasReconnected() {
 		var curHasJoy = Joystick.Detect();
 		if (!hasJoystick && curHasJoy) {
-			SelectFirstJB(hor_cur, ver_cur, true);
+			SelectFirstJB(Mathf.Max(hor_cur, 0), Mathf.Max(ver_cur, 1), true);
 		}
 	}
 
