@@ -10,7 +10,7 @@ namespace Tests
 		public void GamepadShowsHelpFirstMovesTheHighlightAndPressesIt()
 		{
 			string output = Game(null, Prefs("Coins=1000"), "pad connect", "show", "pad a", "look jb_cursor", "pad up", "pad left", "look jb_cursor",
-				"pad a", "show", "pad back", "show", "tap jhelp_ok", "tap select_desert", "look jb_cursor", "pad left", "look jb_cursor",
+				"pad a", "show", "pad back", "show", "tap jhelp_ok", "tap select_desert", "frames 10", "look jb_cursor", "pad left", "look jb_cursor",
 				"tap up_wheels_buy", "tap shop_ok", "tap up_go", "frames 10", "pad start", "show");
 			Assert.StartsWith("windows jb_help", Line(output, "windows", 0));
 			Assert.NotEqual(Line(output, "jb_cursor;", 0), Line(output, "jb_cursor;", 1));
