@@ -80,3 +80,43 @@ namespace Tests
 		}
 	}
 }
+
+namespace Tests
+{
+	/// <summary>The tables that the garage and the track select rest on, one case a branch.</summary>
+	public class TableTests
+	{
+		[Theory]
+		[InlineData("", 3700)]
+		[InlineData("Level3=1,Car1.Bought=1", 8000)]
+		[InlineData("Level3=1,Level4=1", 9000)]
+		[InlineData("Level3=1,Level4=1,Level5=1,Level6=1,Car4.Bought=1,Limit=250", 20250)]
+		public void CoinCapFollowsTracksDoneCarsBoughtAndLimit(string prefs, int cap)
+		{
+			string output = Play.Game(null, Play.Prefs(prefs.Split(',', System.StringSplitOptions.RemoveEmptyEntries)), "tap main_start", "tap select_desert", "show");
+			Assert.Contains("text your_credits: 0 / " + cap, output);
+		}
+
+		[Theory]
+		[InlineData("", 270, 50)]
+		[InlineData("Level3=1", 200, 50)]
+		[InlineData("Level3=1,Level4=1", 200, 75)]
+		[InlineData("Level3=1,Level4=1,Level5=1,Level6=1,Level7=1", 400, 150)]
+		public void FuelTankAndPriceFollowTheTracksDone(string prefs, int tank, int price)
+		{
+			var values = new System.Collections.Generic.List<string>(prefs.Split(',', System.StringSplitOptions.RemoveEmptyEntries)) { "Coins=1000", "global_fuel=100" };
+			string output = Play.Game(Play.Settings("IosBalance: 1"), Play.Prefs(values.ToArray()), "tap main_start", "tap select_desert",
+				"tap up_buy_global_fuel", "tap buy_global_fuel_1", "show");
+			Assert.Contains("text fuel_global_label: 2 / " + tank, output);
+			Assert.Contains("credits " + (1000 - price), output);
+		}
+
+		[Fact]
+		public void EveryTrackDoneOpensFreeRideWithoutLocks()
+		{
+			string output = Play.Game(null, Play.Prefs("Level3=1", "Level4=1", "Level5=1", "Level6=1", "Level7=1"), "tap main_start", "show");
+			Assert.Contains("text select_mode: Free ride", output);
+			Assert.DoesNotMatch("select_tracks_locks_[3-7]", Play.Line(output, "images"));
+		}
+	}
+}
