@@ -15,7 +15,8 @@ namespace Tests
 			string prefs = Prefs("Coins=2000");
 			string output = Game(null, prefs, "tap main_start", "tap select_desert", "show", "tap up_wheels_buy", "show", "tap shop_ok", "show",
 				"tap up_engine_buy", "tap shop_cancel", "tap up_next_car", "show", "tap lock", "show", "tap close_car_ok", "tap up_prev_car",
-				"tap up_paint", "tap skin_pro", "tap buy_skin", "tap shop_ok", "show", "tap up_back", "show", "prefs");
+				"tap up_paint", "tap skin_pro", "tap buy_skin", "tap shop_ok", "show", "tap up_wheels_buy", "show", "tap pre_donate_ok", "show",
+				"tap donate_cancel", "tap up_back", "show", "prefs");
 			Assert.Contains("tutorial_garage", Line(output, "windows", 0));
 			Assert.Contains("text tr_tutorial_garage: Upgrade your wheels first", output);
 			Assert.Contains("text shop_item_title: Wheels, 2 lvl", output);
@@ -25,6 +26,9 @@ namespace Tests
 			Assert.Contains("lock", Line(output, "buttons", 3));
 			Assert.Contains("text title_lock_car: Finish track 1 to open this car", output);
 			Assert.Contains("credits 550", output);
+			// 800 for the next wheels is more than 550: the store is offered instead.
+			Assert.Contains("pre_donate_window", Line(output, "windows", 6));
+			Assert.Contains("donate_window", Line(output, "windows", 7));
 			Assert.StartsWith("windows select_track", Line(output, "windows"));
 			Assert.Contains("pref Car0.Wheels = 1", output);
 			Assert.DoesNotContain("pref Car0.Engine", output);

@@ -136,6 +136,32 @@ namespace Tests
 		}
 
 		[Fact]
+		public void CoreCmpLoadsTheSettingsAndHandsDrawCmpItsParameters()
+		{
+			Fresh();
+			string dir = Settings("Wap_Java: 1");
+			Application.streamingAssetsPath = dir;
+			GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(DrawCmp));
+			cam.AddComponent<TalriNix.SDK.Components.CoreCmp>();
+			Assert.Equal("1", TalriNix.SDK.Properties.Get("Wap_Java", "0"));
+			Assert.Equal("none", TalriNix.SDK.Properties.Get("OGURY", "none"));
+			Assert.True(TalriNix.SDK.Components.CoreCmp.ServerPropertyLoaded);
+			Assert.True((bool) typeof(DrawCmp).GetField("CanInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cam.GetComponent<DrawCmp>()));
+		}
+
+		[Fact]
+		public void MoneyTapAsksTheBridgeForAFullscreenThatNeverLoadsOffDevice()
+		{
+			Fresh();
+			new GameObject("MoneyTap", typeof(AdsSdk), typeof(MoneyTap));
+			Player.Frame();
+			Assert.NotNull(MoneyTap.adsSdk.sdk.Fullscreen_OnBannerLoaded);
+			MoneyTap.ShowFullscreen();
+			MoneyTap.adsSdk.sdk.Fullscreen_OnBannerLoaded();
+			Assert.False(MoneyTap.adsSdk.sdk.FullscreenIsReady());
+		}
+
+		[Fact]
 		public void OfferWallCoinsAreTruncatedAndTheExcessGoesToLimit()
 		{
 			Fresh();
