@@ -4,7 +4,7 @@
 //   Host [--assets DIR] [--resources DIR] [--prefs FILE] [--language CULTURE]
 //
 // Commands, one a line: tap NAME | drag NAME DX DY | key NAME | pad connect|disconnect|BUTTON
-// | message OBJECT METHOD ARG | touch A B | frames N | show | prefs
+// | message OBJECT METHOD ARG | touch A B | app pause|resume | frames N | show | look NAME | prefs
 using System;
 using System.Globalization;
 using System.IO;
@@ -132,6 +132,11 @@ namespace Host
 					GameObject a = w.Length > 2 ? GameObject.Find(w[1]) : null, b = w.Length > 2 ? GameObject.Find(w[2]) : null;
 					if (a == null || b == null) { output.WriteLine("no active " + (a == null ? w.ElementAtOrDefault(1) : w[2])); return true; }
 					Player.Touch(a, b);
+					Frames(1);
+					return true;
+				case "app":
+					if (w.Length < 2 || (w[1] != "pause" && w[1] != "resume")) return false;
+					Player.ApplicationPause(w[1] == "pause");
 					Frames(1);
 					return true;
 				case "frames":

@@ -73,7 +73,7 @@ namespace Tests
 			string twoMinutesAgo = DateTime.Now.AddMinutes(-2).ToString();
 			string output = Game(Settings("IosBalance: 1"), Prefs("Coins=60", "global_fuel=1000", "fuel_time=s:" + twoMinutesAgo),
 				"tap main_start", "tap select_desert", "tap up_buy_global_fuel", "show", "tap buy_global_fuel_1", "show",
-				"tap buy_global_fuel_1", "show", "prefs");
+				"tap buy_global_fuel_1", "show", "app pause", "app resume", "prefs");
 			Assert.Contains("text fuel_global_label: 11 / 270", output);
 			Assert.Contains("text fuel_timer: 1:00", output);
 			Assert.Contains("text fuel_global_label: 12 / 270", output);

@@ -186,6 +186,12 @@ namespace UnityEngine
 			else c.until = Time.frameCount;
 		}
 
+		/// <summary>The application goes to the background (true) or comes back (false).</summary>
+		public static void ApplicationPause(bool pause)
+		{
+			foreach (var b in Behaviours()) Call(b, "OnApplicationPause", pause);
+		}
+
 		/// <summary>Two colliders meet: each side's scripts hear OnTriggerEnter with the other.</summary>
 		public static void Touch(GameObject a, GameObject b)
 		{
