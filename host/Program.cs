@@ -169,7 +169,8 @@ namespace Host
 			if (go.animation != null) parts.Add("animation " + go.animation.current);
 			if (go.rigidbody != null) parts.Add(go.rigidbody.IsSleeping() ? "asleep" : "awake, speed " + go.rigidbody.velocity.magnitude.ToString("F1", CultureInfo.InvariantCulture));
 			if (go.guiText != null) parts.Add("text " + go.guiText.text.Replace("\n", "|"));
-			if (go.audio != null) parts.Add("sound " + (go.audio.isPlaying ? "playing" : "still") + " x" + go.audio.plays);
+			var played = go.GetComponents<AudioSource>().Where(a => a.plays > 0).Select(a => (a.clip ? a.clip.name : "sound") + (a.isPlaying ? " playing" : "") + " x" + a.plays);
+			if (played.Any()) parts.Add("played " + string.Join(", ", played));
 			AdMob banner = go.GetComponent<AdMob>();
 			if (banner != null) parts.Add("banner " + (banner.visible ? "visible" : "hidden"));
 			parts.Add("scripts " + string.Join(",", go.GetComponents<MonoBehaviour>().Select(m => m.GetType().Name + (m.enabled ? "" : "(off)"))));

@@ -11,7 +11,7 @@ namespace Tests
 		{
 			string output = Game(null, null, "tap main_start", "tap select_desert", "tap up_go", "frames 10", "show",
 				"key escape", "show", "tap p_sound", "show", "tap p_continue", "frames 15", "look barrel",
-				"touch barrel zombie1_low_b", "show", "look blood(Clone)", "look zombie1_low_b",
+				"touch barrel zombie1_low_b", "show", "look blood(Clone)", "look zombie1_low_b", "touch finish car_Redneck(Clone)", "look sounds(Clone)",
 				"key escape", "tap p_exit", "frames 10", "show", "prefs");
 			Assert.StartsWith("scene 3 track3, state game", Line(output, "scene", 0));
 			Assert.Contains("windows gameplay_butons", output);
@@ -23,6 +23,9 @@ namespace Tests
 			Assert.Contains("text hint0(Clone): Killed 20 points", output);
 			Assert.Matches(@"blood\(Clone\); at \([0-9.]+, [0-9.-]+, -0.6\)", output);
 			Assert.Contains("no active zombie1_low_b", output);
+			Assert.Contains("ExplClip playing x1", Line(output, "sounds(Clone);"));
+			Assert.Contains("WaterClip playing x1", Line(output, "sounds(Clone);"));
+			Assert.Contains("zombis4(race)_wav playing x1", Line(output, "sounds(Clone);"));
 			Assert.StartsWith("scene 2 garage", Line(output, "scene"));
 			Assert.Contains("pref LevelRides__3 = 1", output);
 			Assert.Contains("pref ach_1 = 1", output);
