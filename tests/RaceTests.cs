@@ -10,7 +10,7 @@ namespace Tests
 		public void RaceStartsPausesScoresAKillAndReturnsToTheGarage()
 		{
 			string output = Game(null, null, "tap main_start", "tap select_desert", "tap up_go", "frames 10", "show",
-				"key escape", "show", "tap p_sound", "show", "tap p_continue", "frames 15", "look barrel",
+				"key escape", "show", "tap p_sound", "show", "tap p_sound", "tap p_continue", "frames 15", "look barrel",
 				"touch barrel zombie1_low_b", "show", "look blood(Clone)", "look zombie1_low_b", "touch finish car_Redneck(Clone)", "look sounds(Clone)",
 				"key escape", "tap p_exit", "frames 10", "show", "prefs");
 			Assert.StartsWith("scene 3 track3, state game", Line(output, "scene", 0));
@@ -29,7 +29,7 @@ namespace Tests
 			Assert.StartsWith("scene 2 garage", Line(output, "scene"));
 			Assert.Contains("pref LevelRides__3 = 1", output);
 			Assert.Contains("pref ach_1 = 1", output);
-			Assert.Contains("pref isSound = 1", output);
+			Assert.Contains("pref isSound = 0", output);
 		}
 
 		[Fact]
