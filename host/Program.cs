@@ -1,7 +1,7 @@
 // The start: a console program that does Unity's part and no more. It registers the scenes,
 // loads the first, runs frames and turns lines of standard input into a player's input.
 //
-//   Host [--assets DIR] [--resources DIR] [--prefs FILE] [--language CULTURE]
+//   Host [--settings FILE] [--prefs FILE] [--resources DIR] [--language CULTURE]
 //
 // Commands, one a line: tap NAME | drag NAME DX DY | key NAME | pad connect|disconnect|BUTTON
 // | message OBJECT METHOD ARG | touch A B | app pause|resume | frames N | show | look NAME | prefs
@@ -35,7 +35,12 @@ namespace Host
 			{
 				switch (args[i])
 				{
-					case "--assets": Application.streamingAssetsPath = args[i + 1]; break;
+					case "--settings":
+						// The game reads its settings from StreamingAssets under their own name.
+						Application.streamingAssetsPath = Path.Combine(Path.GetTempPath(), "game-assets-" + Guid.NewGuid().ToString("N"));
+						Directory.CreateDirectory(Application.streamingAssetsPath);
+						File.Copy(args[i + 1], Path.Combine(Application.streamingAssetsPath, TalriNix.SDK.Components.CoreCmp.SETTINGS_FILE));
+						break;
 					case "--resources": Resources.path = args[i + 1]; break;
 					case "--prefs": PlayerPrefs.path = args[i + 1]; break;
 					case "--language": CultureInfo.CurrentUICulture = new CultureInfo(args[i + 1]); break;

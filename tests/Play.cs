@@ -33,7 +33,7 @@ namespace Tests
 			return dir;
 		}
 
-		/// <summary>The shipped settings with some keys set otherwise, in a folder of their own.</summary>
+		/// <summary>A copy of the shipped settings with some keys set otherwise.</summary>
 		public static string Settings(params string[] set)
 		{
 			string shipped = Path.Combine(Root(), "002_TalriNix", "StreamingAssets", "sdksettings.txt");
@@ -44,9 +44,9 @@ namespace Tests
 				lines.RemoveAll(l => l.StartsWith(key + ":"));
 				lines.Add(kv);
 			}
-			string dir = Dir();
-			File.WriteAllLines(Path.Combine(dir, "sdksettings.txt"), lines);
-			return dir;
+			string file = Path.Combine(Dir(), "settings.txt");
+			File.WriteAllLines(file, lines);
+			return file;
 		}
 
 		/// <summary>A saved-prefs file: "key=5" for a number, "key=s:text" for text.</summary>
@@ -72,7 +72,7 @@ namespace Tests
 		public static string Game(string settings, string prefs, params string[] commands)
 		{
 			var args = new List<string> { "--prefs", prefs ?? Path.Combine(Dir(), "prefs.txt") };
-			if (settings != null) args.AddRange(new[] { "--assets", settings });
+			if (settings != null) args.AddRange(new[] { "--settings", settings });
 			var output = new StringWriter();
 			var error = Console.Error;
 			Console.SetError(TextWriter.Null);

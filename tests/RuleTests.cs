@@ -139,8 +139,9 @@ namespace Tests
 		public void CoreCmpLoadsTheSettingsAndHandsDrawCmpItsParameters()
 		{
 			Fresh();
-			string dir = Settings("Wap_Java: 1");
-			Application.streamingAssetsPath = dir;
+			string file = Settings("Wap_Java: 1");
+			Application.streamingAssetsPath = Path.GetDirectoryName(file);
+			File.Move(file, Path.Combine(Application.streamingAssetsPath, TalriNix.SDK.Components.CoreCmp.SETTINGS_FILE));
 			GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(DrawCmp));
 			cam.AddComponent<TalriNix.SDK.Components.CoreCmp>();
 			Assert.Equal("1", TalriNix.SDK.Properties.Get("Wap_Java", "0"));
