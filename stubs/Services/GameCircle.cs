@@ -13,9 +13,6 @@ namespace Amazon.GameCircle
 		public static List<string> AchievementIds = new List<string>();
 		internal static readonly Dictionary<string, float> progress = new Dictionary<string, float>();
 		internal static bool ready;
-
-		/// <summary>Signs out and forgets reported progress.</summary>
-		public static void Reset() { ready = false; progress.Clear(); }
 	}
 }
 

@@ -1,5 +1,5 @@
-// Stand-ins for the offer walls (SponsorPay/Fyber, TrialPay). No ad is ready and no coins come
-// unless a test's own call delivers them; launches are recorded through Player.Report.
+// Stand-ins for the offer walls (SponsorPay/Fyber, TrialPay). No ad is ready and no coins come;
+// launches are recorded through Player.Report.
 using System;
 using UnityEngine;
 
@@ -22,12 +22,6 @@ namespace SponsorPay
 		public void RequestInterstitialAds() { Player.Report("SponsorPay request interstitial"); }
 		public void ShowInterstitialAd() { Player.Report("SponsorPay show interstitial"); }
 		public void StartBrandEngage() { Player.Report("SponsorPay brand engage"); }
-
-		/// <summary>For a test: the wall reports coins earned.</summary>
-		public void DeliverCoins(double delta, string transactionId)
-		{
-			if (OnDeltaOfCoinsReceived != null) OnDeltaOfCoinsReceived(delta, transactionId);
-		}
 	}
 }
 

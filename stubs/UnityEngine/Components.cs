@@ -51,7 +51,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material own = new Material();
 		public Material material { get { return own; } set { own = value == null ? null : new Material(value); } }
-		public Material sharedMaterial { get { return own; } set { own = value; } }
 
 		/// <summary>A text's box grows by a tenth of a unit per character of its longest line.</summary>
 		public Bounds bounds
@@ -59,7 +58,7 @@ namespace UnityEngine
 			get
 			{
 				TextMesh t = GetComponent<TextMesh>();
-				float w = t == null || t.text == null ? 1 : t.text.Split('\n').Max(l => l.Length) * 0.1f * t.characterSize;
+				float w = t == null || t.text == null ? 1 : t.text.Split('\n').Max(l => l.Length) * 0.1f;
 				return new Bounds(transform.position, new Vector3(w, 1, 0));
 			}
 		}
@@ -78,7 +77,6 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = string.Empty;
-		public float characterSize = 1;
 		public Color color = Color.white;
 	}
 
@@ -153,8 +151,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public bool useGravity = true, isKinematic;
-		public float mass = 1;
+		public bool useGravity = true;
 		bool sleeping;
 		public void Sleep() { sleeping = true; velocity = Vector3.zero; }
 		public void WakeUp() { sleeping = false; }
@@ -162,7 +159,7 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (sleeping || isKinematic) return;
+			if (sleeping) return;
 			if (useGravity) velocity += new Vector3(0, -9.81f, 0) * dt;
 			transform.position += velocity * dt;
 		}
@@ -195,8 +192,7 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public int emitted;
-		public void Emit(int count) { emitted += count; }
+		public void Emit(int count) { }
 	}
 
 	public static class Graphics

@@ -238,7 +238,6 @@ namespace UnityEngine
 			if (p != null) p.children.Add(this);
 		}
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
-		public int childCount { get { return children.Count; } }
 		public System.Collections.IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 position
@@ -283,7 +282,6 @@ namespace UnityEngine
 			return Player.StartCoroutine(this, (System.Collections.IEnumerator) m.Invoke(this, args), methodName);
 		}
 		public void StopCoroutine(string methodName) { Player.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { Player.StopCoroutines(this, null); }
 		public void Invoke(string methodName, float time) { Player.Invoke(this, methodName, time); }
 	}
 

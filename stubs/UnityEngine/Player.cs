@@ -151,7 +151,7 @@ namespace UnityEngine
 
 		internal static void StopCoroutines(MonoBehaviour owner, string name)
 		{
-			foreach (var c in coroutines.Where(c => c.owner == owner && (name == null || c.name == name))) c.done = true;
+			foreach (var c in coroutines.Where(c => c.owner == owner && c.name == name)) c.done = true;
 		}
 
 		internal static void Invoke(MonoBehaviour owner, string name, float time)

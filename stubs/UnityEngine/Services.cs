@@ -211,8 +211,7 @@ namespace UnityEngine
 					{
 						string[] p = line.Split(new[] { '\t' }, 3);
 						if (p.Length < 3) continue;
-						values[p[1]] = p[0] == "i" ? (object) int.Parse(p[2], CultureInfo.InvariantCulture)
-							: p[0] == "f" ? (object) float.Parse(p[2], CultureInfo.InvariantCulture) : p[2];
+						values[p[1]] = p[0] == "i" ? (object) int.Parse(p[2], CultureInfo.InvariantCulture) : p[2];
 					}
 				return values;
 			}
@@ -224,18 +223,15 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int) v : defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float) v : defaultValue; }
-		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string) v : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static void DeleteAll() { Values.Clear(); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static IEnumerable<KeyValuePair<string, object>> All { get { return Values.OrderBy(p => p.Key, StringComparer.Ordinal).ToList(); } }
 
 		public static void Save()
 		{
-			File.WriteAllLines(path, Values.Select(p => (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t" + p.Key + "\t"
+			File.WriteAllLines(path, Values.Select(p => (p.Value is int ? "i" : "s") + "\t" + p.Key + "\t"
 				+ Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
 		}
 	}
