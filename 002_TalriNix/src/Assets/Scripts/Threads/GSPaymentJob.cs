@@ -71,7 +71,7 @@ namespace Assets.Scripts.Threads
 			this.thread.Start();
 
 			// Busy-waits until the worker has started, blocking the caller for that time.
-			while(!this.thread.IsAlive) {}
+			while(this.thread.ThreadState == ThreadState.Unstarted) {}
 			Thread.Sleep(1);
 		}
 		
