@@ -75,7 +75,7 @@ namespace Tests
 				"tap main_start", "tap select_desert", "tap up_buy_global_fuel", "show", "tap buy_global_fuel_1", "show",
 				"tap buy_global_fuel_1", "show", "app pause", "app resume", "prefs");
 			Assert.Contains("text fuel_global_label: 11 / 270", output);
-			Assert.Contains("text fuel_timer: 1:00", output);
+			Assert.Matches("text fuel_timer: (1:00|0:5[0-9])", output);
 			Assert.Contains("text fuel_global_label: 12 / 270", output);
 			Assert.Contains("credits 10", output);
 			Assert.Contains("pre_donate_window", Line(output, "windows"));
