@@ -82,11 +82,10 @@ namespace Host
 			{ "up_paint_butt", "up_paint" }, { "left_arrow", "up_prev_car" }, { "right_arrow", "up_next_car" }, { "button_to_garage", "day_garage" },
 			{ "button_restart", "restart" }, { "lock_button", "lock" }, { "ok_lock_car", "close_car_ok" }, { "DonateButton", "donate" },
 			{ "donate_button", "donate" }, { "RssButton", "main_rss" }, { "FbButton", "main_fb" }, { "TwButton", "main_twitter" }, { "VKButton", "main_vk" },
-			{ "tutorial_garage_item", "up_wheels_buy" }, { "tr_tutorial_garage", "tr_tutorial_garage" }, { "skin_arrows", "skin_arrow_0 skin_arrow_1" },
+			{ "tutorial_garage_item", "up_wheels_buy" }, { "skin_arrows", "skin_arrow_0 skin_arrow_1" },
 			{ "don_buttons", "don_ok_all_android don_ok_2_android don_ok_1_android don_ok_0_android don_ok_3_android don_ok_Thumz_android don_ok_4_android" },
 			{ "don_ios_buttons", "don_ok_3_ios don_ok_2_ios don_ok_1_ios don_ok_0_ios don_adv_ios don_free_coins" },
-			{ "tr_pre_donate", "tr_pre_donate" }, { "tr_unblock_level", "tr_unblock_level" }, { "tr_final_text", "tr_final_text" },
-			{ "tr_tutorial_garage_2", "tr_tutorial_garage_2" }, { "track_scroll", "track_strip" }, { "about_scroll", "credits_strip" },
+			{ "track_scroll", "track_strip" }, { "about_scroll", "credits_strip" },
 			{ "instance_projector", "" }, { "last_window", "main_menu" }, { "SDKServerADObj", "SDKServerAD" },
 			{ "AmazonSdk", "" }, { "banner", "" }, { "TrialPayCMP", "" }, { "SuperSonic", "" }, { "jb_cursor", "jb_cursor" },
 			{ "prefab_cars", "" }, { "prefab_hints", "" }, { "prefab_hints_tutorial", "" }, { "prefab_blood", "" }, { "prefab_garage", "" }, { "projector", "" },
@@ -214,7 +213,7 @@ namespace Host
 			Fill(menu, MenuNames, "", root);
 			Fill(translate, new Dictionary<string, string> {
 				{ "vkontakte_button", "main_vk" }, { "facebook_button", "main_fb" }, { "twitter_button", "main_twitter" }, { "vkontakte_button_share", "share_vk" },
-				{ "butt_share", "butt_share" }, { "rss_button", "main_rss" }, { "menu_loading", "menu_loading" }, { "LanlazoSplashText", "LanlazoSplashText" },
+				{ "rss_button", "main_rss" }, { "menu_loading", "menu_loading" }, { "LanlazoSplashText", "LanlazoSplashText" },
 			}, "tr_", root);
 			translate.menu = menu;
 			named["rating"].GetComponent<RatingScroll>().menu = menu;
@@ -229,7 +228,6 @@ namespace Host
 			GameObject banner = new GameObject("StateChanger", typeof(AdMob), typeof(StateChanger));
 			GameObject serverAd = named["SDKServerAD"];
 			serverAd.transform.SetParent(null);
-			menu.SDKServerADObj = serverAd;
 			banner.GetComponent<StateChanger>().SDKServerADObj = serverAd;
 			menu.banner = banner;
 			new GameObject("MoneyTap", typeof(AdsSdk), typeof(MoneyTap));
