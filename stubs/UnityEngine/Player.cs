@@ -72,7 +72,7 @@ namespace UnityEngine
 				object r = Call(b, "Start", null);
 				if (r is IEnumerator) StartCoroutine(b, (IEnumerator) r, null);
 			}
-			foreach (var r in Renderers().Where(r => !r.seen))
+			foreach (var r in Active<Renderer>().Where(r => !r.seen))
 			{
 				r.seen = true;
 				foreach (var b in r.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(b, "OnBecameVisible", null);
@@ -84,28 +84,28 @@ namespace UnityEngine
 				Time.inFixedStep = true;
 				try
 				{
-					foreach (var b in Behaviours().Where(b => b.enabled)) Call(b, "FixedUpdate", null);
-					foreach (var body in objects.Where(o => o.activeInHierarchy).Select(o => o.rigidbody).Where(o => o != null).ToList()) body.Step(Time.fixedDeltaTime);
+					foreach (var b in Running()) Call(b, "FixedUpdate", null);
+					foreach (var body in Active<Rigidbody>()) body.Step(Time.fixedDeltaTime);
 				}
 				finally { Time.inFixedStep = false; }
 			}
-			foreach (var b in Behaviours().Where(b => b.enabled)) Call(b, "Update", null);
+			foreach (var b in Running()) Call(b, "Update", null);
 			RunCoroutines(false);
 			foreach (var inv in invokes.Where(i => i.Key <= Time.time).ToList()) { invokes.Remove(inv); inv.Value(); }
-			foreach (var b in Behaviours().Where(b => b.enabled)) Call(b, "LateUpdate", null);
-			foreach (var b in Behaviours().Where(b => b.enabled && b.gameObject.camera != null)) Call(b, "OnPostRender", null);
+			foreach (var b in Running()) Call(b, "LateUpdate", null);
+			foreach (var b in Running().Where(b => b.gameObject.camera != null)) Call(b, "OnPostRender", null);
 			RunCoroutines(true);
 			Input.EndFrame();
 		}
 
-		internal static List<MonoBehaviour> Behaviours()
+		/// <summary>The components of a kind on every active object.</summary>
+		static List<T> Active<T>()
 		{
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 		}
-		static List<Renderer> Renderers()
-		{
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Renderer>()).ToList();
-		}
+		static List<MonoBehaviour> Behaviours() { return Active<MonoBehaviour>(); }
+		/// <summary>Enabled scripts whose Start has run: only these get the update messages.</summary>
+		static IEnumerable<MonoBehaviour> Running() { return Behaviours().Where(b => b.enabled && b.started); }
 
 		/// <summary>Wakes the scripts of an object that has become active, and of its active children.</summary>
 		internal static void Awaken(GameObject go)
