@@ -71,7 +71,6 @@ namespace UnityEngine
 
 		public HideFlags hideFlags;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components) : this(name)
 		{
 			foreach (Type t in components) AddComponent(t);
@@ -153,7 +152,6 @@ namespace UnityEngine
 			map[this] = copy;
 			map[transform] = copy.transform;
 			copy.transform.SetParent(parent);
-			copy.transform.CopyFields(transform, map);
 			foreach (var c in components.Skip(1))
 			{
 				Component cc = (Component) Activator.CreateInstance(c.GetType(), true);
