@@ -13,10 +13,9 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		Color32[] pixels;
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height) { }
-		public void SetPixels32(Color32[] colors) { pixels = colors; }
+		public void SetPixels32(Color32[] colors) { }
 		public void Apply() { }
 	}
 

@@ -67,9 +67,7 @@ namespace UnityEngine
 		}
 		internal static string LanguageName(CultureInfo c)
 		{
-			if (c.Equals(CultureInfo.InvariantCulture)) return "English";
-			while (!c.IsNeutralCulture && !c.Parent.Equals(CultureInfo.InvariantCulture)) c = c.Parent;
-			return c.IsNeutralCulture || c.Parent.Equals(CultureInfo.InvariantCulture) ? new CultureInfo(c.TwoLetterISOLanguageName).EnglishName : "English";
+			return c.Equals(CultureInfo.InvariantCulture) ? "English" : new CultureInfo(c.TwoLetterISOLanguageName).EnglishName;
 		}
 		internal static void Reset() { openedURLs.Clear(); quitRequested = false; loadedLevel = 0; loadedLevelName = null; }
 	}
