@@ -45,8 +45,10 @@ namespace Tests
 		public void GameCircleUploadsAchievementsInPercentAndSubmitsScores()
 		{
 			string output = Game(Settings("AMAZONPRDCTS: 1", "Wap_Java: 1"), Prefs("ach_1=150", "ach_5=20", "Level3=1500"),
-				"tap main_info", "tap main_achieves", "frames 5", "tap main_rating", "frames 5");
+				"tap main_info", "tap main_achieves", "frames 3", "show", "frames 30", "tap main_rating", "frames 30");
 			Assert.Contains("> GameCircle signed in", output);
+			Assert.Contains("LoadingAmazon", Line(output, "windows"));
+			Assert.Contains("text LoadingAmazonTextMesh: Loading", output);
 			Assert.Contains("> GameCircle achievement zombies 50%", output);
 			Assert.Contains("> GameCircle achievement flips 100%", output);
 			Assert.Contains("> GameCircle achievements overlay", output);

@@ -1,5 +1,6 @@
-// Stand-in for the Amazon GameCircle sign-in service. Init makes it ready at once; achievements are
-// the ids it was configured with, at the progress last reported; overlays and scores are recorded.
+// Stand-in for the Amazon GameCircle sign-in service. Init makes it ready, and a request for the
+// achievements answers with the ids it was configured with, at the progress last reported, each
+// half a second later, as a network round trip; overlays and scores are recorded.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,9 +24,12 @@ public static class AGSClient
 
 	public static void Init(bool supportsLeaderboards, bool supportsAchievements, bool supportsWhispersync)
 	{
-		Amazon.GameCircle.GameCircleConfig.ready = true;
-		Player.Report("GameCircle signed in");
-		if (ServiceReadyEvent != null) ServiceReadyEvent();
+		Player.After(0.5f, () =>
+		{
+			Amazon.GameCircle.GameCircleConfig.ready = true;
+			Player.Report("GameCircle signed in");
+			if (ServiceReadyEvent != null) ServiceReadyEvent();
+		});
 	}
 
 	public static bool IsServiceReady() { return Amazon.GameCircle.GameCircleConfig.ready; }
@@ -42,7 +46,9 @@ public static class AGSAchievementsClient
 	public static event Action<List<AGSAchievement>> RequestAchievementsSucceededEvent;
 	public static event Action<string> RequestAchievementsFailedEvent;
 
-	public static void RequestAchievements()
+	public static void RequestAchievements() { Player.After(0.5f, Answer); }
+
+	static void Answer()
 	{
 		if (!AGSClient.IsServiceReady())
 		{

@@ -159,6 +159,12 @@ namespace UnityEngine
 			invokes.Add(new KeyValuePair<float, Action>(Time.time + time, () => Call(owner, name, null)));
 		}
 
+		/// <summary>Runs an action after some seconds of game time, as a service that answers later.</summary>
+		public static void After(float seconds, Action what)
+		{
+			invokes.Add(new KeyValuePair<float, Action>(Time.time + seconds, what));
+		}
+
 		static void RunCoroutines(bool endOfFrame)
 		{
 			foreach (var c in coroutines.ToList())
