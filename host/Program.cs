@@ -15,7 +15,8 @@ namespace Host
 {
 	public static class Program
 	{
-		static string Root()
+		/// <summary>The game's folder, 002_TalriNix, above the running program.</summary>
+		public static string Root()
 		{
 			for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
 				if (Directory.Exists(Path.Combine(dir, "002_TalriNix"))) return Path.Combine(dir, "002_TalriNix");
@@ -28,8 +29,9 @@ namespace Host
 		public static int Run(string[] args, TextReader input, TextWriter output)
 		{
 			Player.Reset();
-			Application.streamingAssetsPath = Path.Combine(Root(), "StreamingAssets");
-			Resources.path = Path.Combine(Root(), "Resources");
+			string root = Root();
+			Application.streamingAssetsPath = Path.Combine(root, "StreamingAssets");
+			Resources.path = Path.Combine(root, "Resources");
 			PlayerPrefs.path = "playerprefs.txt";
 			for (int i = 0; i + 1 < args.Length; i += 2)
 			{

@@ -387,18 +387,21 @@ namespace Host
 			poser.GetComponent<ScreenPoser>().CurPos = ScreenPoser.Position.RightTop;
 		}
 
+		/// <summary>Every window of the menu: the layout's parents and the hidden ones.</summary>
+		static IEnumerable<string> WindowNames() { return Layout.Select(l => l.Split(':')[0]).Concat(Hidden).Distinct(); }
+
 		/// <summary>The menu's windows that are open now.</summary>
 		public static IEnumerable<string> Windows()
 		{
 			if (named == null) return new string[0];
-			return Layout.Select(l => l.Split(':')[0]).Concat(Hidden).Distinct().Where(n => named[n] && named[n].activeInHierarchy).ToList();
+			return WindowNames().Where(n => named[n] && named[n].activeInHierarchy).ToList();
 		}
 
 		/// <summary>Pictures and buttons of the menu on screen now, with their picture where it was set.</summary>
 		public static IEnumerable<string> Shown(bool buttons)
 		{
 			if (named == null) return new string[0];
-			var windows = new HashSet<string>(Layout.Select(l => l.Split(':')[0]).Concat(Hidden));
+			var windows = new HashSet<string>(WindowNames());
 			return named.Values.Where(go => go && go.activeInHierarchy && !windows.Contains(go.name) && Buttons.Contains(go.name) == buttons && go.GetComponent<TextMesh>() == null)
 				.Select(go => go.name + (go.renderer.material.mainTexture != null ? ":" + go.renderer.material.mainTexture.name : go.renderer.material.name != null ? ":" + go.renderer.material.name : "")).ToList();
 		}

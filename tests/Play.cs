@@ -36,7 +36,7 @@ namespace Tests
 		/// <summary>A copy of the shipped settings with some keys set otherwise.</summary>
 		public static string Settings(params string[] set)
 		{
-			string shipped = Path.Combine(Root(), "002_TalriNix", "StreamingAssets", "sdksettings.txt");
+			string shipped = Path.Combine(Host.Program.Root(), "StreamingAssets", "sdksettings.txt");
 			var lines = File.ReadAllLines(shipped).ToList();
 			foreach (string kv in set)
 			{
@@ -59,13 +59,6 @@ namespace Tests
 				return value.StartsWith("s:") ? "s\t" + key + "\t" + value.Substring(2) : "i\t" + key + "\t" + value;
 			}));
 			return file;
-		}
-
-		public static string Root()
-		{
-			string dir = AppContext.BaseDirectory;
-			while (!Directory.Exists(Path.Combine(dir, "002_TalriNix"))) dir = Path.GetDirectoryName(dir);
-			return dir;
 		}
 
 		/// <summary>Plays the commands after the game has started and the menu is up.</summary>

@@ -130,11 +130,11 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			return Player.objects.FirstOrDefault(o => !o.destroyed && o.activeInHierarchy && o.name == name);
+			return Player.objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name);
 		}
 		public static GameObject FindWithTag(string tag)
 		{
-			return Player.objects.FirstOrDefault(o => !o.destroyed && o.activeInHierarchy && o.tag == tag);
+			return Player.objects.FirstOrDefault(o => o.activeInHierarchy && o.tag == tag);
 		}
 
 		internal void DestroyTree()

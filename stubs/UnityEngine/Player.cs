@@ -156,7 +156,7 @@ namespace UnityEngine
 
 		internal static void Invoke(MonoBehaviour owner, string name, float time)
 		{
-			invokes.Add(new KeyValuePair<float, Action>(Time.time + time, () => Call(owner, name, null)));
+			After(time, () => Call(owner, name, null));
 		}
 
 		/// <summary>Runs an action after some seconds of game time, as a service that answers later.</summary>
