@@ -88,7 +88,7 @@ namespace Tests
 			string output = Game(null, null, "tap main_info", "tap main_credits", "show", "drag credits_strip 0 60", "frames 60",
 				"look credits_strip", "drag credits_strip 0 -400", "frames 100", "look credits_strip", "tap c_exit", "show");
 			Assert.Contains("text tr_c_version: Version 1.0", output);
-			Assert.Contains("local (0.0, 13.0, 0.0)", Line(output, "credits_strip", 0));
+			Assert.Contains("local (0.0, 4.8, 0.0)", Line(output, "credits_strip", 0));
 			Assert.Contains("local (0.0, 0.0, 0.0)", Line(output, "credits_strip", 1));
 			Assert.StartsWith("windows main_menu", Line(output, "windows"));
 		}
@@ -108,7 +108,7 @@ namespace Tests
 		public void TrackSelectShowsResultsLocksAndScrolls()
 		{
 			string output = Game(null, Prefs("Level3=2100", "Level4=1700"), "tap main_start", "show", "tap select_final", "show",
-				"drag track_strip -60 0", "frames 30", "look track_strip", "tap select_back", "show");
+				"drag track_strip -60 0", "frames 30", "look track_strip", "drag track_strip -300 0", "look track_strip", "tap select_back", "show");
 			Assert.Contains("text select_tracks_money_3: 2100", output);
 			Assert.Contains("text select_grand_total: Grand total: 3800", output);
 			Assert.Contains("text select_mode: Story", output);
@@ -119,7 +119,8 @@ namespace Tests
 			Assert.DoesNotContain("select_tracks_locks_5", images);
 			Assert.StartsWith("scene 1 logo", Line(output, "scene", 1));
 			Assert.StartsWith("windows select_track", Line(output, "windows", 1));
-			Assert.Contains("local (-10.0,", Line(output, "track_strip"));
+			Assert.Contains("local (-4.8,", Line(output, "track_strip", 0));
+			Assert.Contains("local (-10.0,", Line(output, "track_strip", 1));
 			Assert.StartsWith("windows main_menu", Line(output, "windows"));
 		}
 

@@ -173,6 +173,33 @@ namespace Tests
 			Assert.Equal(1050, JCar.credits);
 			Assert.Equal(50, PlayerPrefs.GetInt("Limit"));
 			Assert.True(Menu.CoinsOnly);
+			wall.OnSPDeltaOfCoinsReceived(100, "t2");
+			Assert.Equal(150, PlayerPrefs.GetInt("Limit"));
+		}
+
+		[Fact]
+		public void CreditsMoveAlongTheirHeightOnNarrowScreensAndStopWhenTheMouseIsUp()
+		{
+			Fresh();
+			GameObject strip = new GameObject("credits_strip", typeof(AboutScroll));
+			strip.transform.localPosition = new Vector3(-5, -3, 0);
+			Menu.isTouch = false;
+			Screen.width = 480;
+			try
+			{
+				Input.mouseHeld = true;
+				Input.axes["Mouse Y"] = 1;
+				Player.Frame();
+				Input.mouseHeld = false;
+				Player.Frame();
+				Player.Frame();
+				Assert.Equal(-2.4f, strip.transform.localPosition.y, 3);
+			}
+			finally
+			{
+				Menu.isTouch = true;
+				Screen.width = 800;
+			}
 		}
 	}
 }

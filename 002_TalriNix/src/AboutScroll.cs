@@ -16,6 +16,8 @@ public class AboutScroll : MonoBehaviour
 		if(!Menu.isTouch){
 			if(Input.GetMouseButton(0)){
 				deltaY = Input.GetAxis("Mouse Y") * 0.6f;
+			}else{
+				deltaY = 0;
 			}
 		}else{
 			processTouchInput();
@@ -24,16 +26,18 @@ public class AboutScroll : MonoBehaviour
 		// get their own range.
 		float _y = Mathf.Clamp(trans.localPosition.y + deltaY, 0, 13);
 		if(Screen.width < 800) {
-			_y = Mathf.Clamp(trans.localPosition.x + deltaY, -11.5f, 0);
+			_y = Mathf.Clamp(trans.localPosition.y + deltaY, -11.5f, 0);
 		}
 		trans.localPosition = new Vector3(trans.localPosition.x, _y, trans.localPosition.z);
 	}
 	
 	
 	void  processTouchInput() {
-		// Zero or several touches leave deltaY as it was.
-		if(Input.touchCount!=1)
+		// Zero or several touches stop the panel.
+		if(Input.touchCount!=1) {
+			deltaY = 0;
 			return;	
+		}
 	
 		Touch oneFinger = Input.GetTouch(0);
 	

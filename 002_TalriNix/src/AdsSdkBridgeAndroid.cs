@@ -81,6 +81,7 @@ public class AdsSdkBridgeAndroid : AdsSdkBridge, IDisposable
 		// The native ad object is bound to the activity running the Unity player at construction
 		// time.
 		AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+		unity.Dispose();
 		return activity;
 	}
 	

@@ -445,7 +445,7 @@ public class DirectTapPluginAndroid : MonoBehaviour {
                 // reported as ShowErrorNoApplication instead.
                 onShowNotPossible(Convert.ToInt32(cause));
             }
-            catch
+            catch (FormatException)
             {
                 Debug.Log("DIRECTTAP_UNITY Wrapper sends an incorrect cause [" + cause + "]");
                 onShowNotPossible(ShowErrorNoApplication);
@@ -482,7 +482,7 @@ public class DirectTapPluginAndroid : MonoBehaviour {
             {
                 onShowNotPossible(Convert.ToInt32(cause));
             }
-            catch
+            catch (FormatException)
             {
                 Debug.Log("DIRECTTAP_UNITY Wrapper sends an incorrect cause [" + cause + "]");
                 // Fallback cause used when the string from the SDK is not a valid integer.
@@ -499,7 +499,7 @@ public class DirectTapPluginAndroid : MonoBehaviour {
             {
                 onDismiss(Convert.ToInt32(cause));
             }
-            catch
+            catch (FormatException)
             {
                 Debug.Log("DIRECTTAP_UNITY Wrapper sends an incorrect cause [" + cause + "]");
                 // An unparseable dismiss cause is reported as a close-button dismiss.

@@ -38,6 +38,14 @@ public class GameCircleCMP : MonoBehaviour
         InitializeRun = true;
     }
 
+    void OnDestroy()
+    {
+        AGSClient.ServiceReadyEvent -= serviceReadyHandler;
+        AGSClient.ServiceNotReadyEvent -= serviceNotReadyHandler;
+        AGSAchievementsClient.RequestAchievementsSucceededEvent -= RequestAchievementsSucceeded;
+        AGSAchievementsClient.RequestAchievementsFailedEvent -= RequestAchievementsFailed;
+    }
+
     void RequestAchievementsFailed(string error)
     {
         Debug.Log("Achievements Request is not ready with error: " + error);

@@ -481,7 +481,7 @@ public class Menu : MonoBehaviour {
 		Assets.Scripts.GSsdk.GsSdk.Init();
 		var authThread = new Thread(new ThreadStart(Assets.Scripts.GSsdk.GsSdk.Autorization));
 		authThread.Start();
-		while (!authThread.IsAlive) { }
+		while (authThread.ThreadState == ThreadState.Unstarted) { }
 		Thread.Sleep(1);
 	}
 	

@@ -32,7 +32,7 @@ public class SponsorPayZD : MonoBehaviour
         sponsorPayPlugin.OnDeltaOfCoinsReceived += OnSPDeltaOfCoinsReceived;
         sponsorPayPlugin.OnDeltaOfCoinsRequestFailed += OnSPDeltaOfCoinsRequestFailed;
         sponsorPayPlugin.OnNativeExceptionReceived += OnNativeExceptionReceivedFromSDK;
-        // userId is still unset here; it is only assigned when the offer wall is launched.
+        userId = SystemInfo.deviceUniqueIdentifier;
         sponsorPayPlugin.Start( appId, userId, securityToken );
 
         requestNewCoins();
@@ -74,12 +74,13 @@ public class SponsorPayZD : MonoBehaviour
 			// Fractions are truncated, so a delta of 2.7 credits 2 coins.
 			free_coins = (int)deltaOfCoins;
 			JCar.credits+= (int)deltaOfCoins;
-			// Coins above Menu.max_coins are added to the stored "Limit" value; the balance itself
-			// keeps them.
+			// Coins above Menu.max_coins are added to the stored "Limit" value, which raises the
+			// maximum to the balance; the balance itself keeps them.
 			if (JCar.credits > Menu.max_coins)
 			{
 				int plus_coins = PlayerPrefs.GetInt("Limit");
 				PlayerPrefs.SetInt("Limit", plus_coins + JCar.credits - Menu.max_coins);
+				Menu.max_coins = JCar.credits;
 			}
 			Menu.NeedUpdate = true;
 			Menu.CoinsOnly = true;

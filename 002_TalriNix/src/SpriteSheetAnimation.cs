@@ -49,9 +49,9 @@ public class SpriteSheetAnimation : MonoBehaviour
  
             do
             {
-                // The counter starts at 1 and is increased before use, so normalizedTime is
-                // already above 1/frameCount on the first frame.
-                _curFrame = 1;
+                // The counter is increased before use, so normalizedTime is 1/frameCount on the
+                // first frame and 1 on the last.
+                _curFrame = 0;
                 // UV y grows upward, so the loop starts at the highest row so the sheet plays from
                 // its top row.
                 for ( int yStep = yTiles - 1; yStep >= 0; yStep-- )

@@ -22,15 +22,14 @@ public class TrackScroll : MonoBehaviour
 		{
 			if (Input.GetMouseButton(0))
 		    {
-				// Keeps the last value while the button is up, so the track keeps drifting until
-				// the clamp stops it.
 				deltaX = Input.GetAxis ("Mouse X") * 0.3f;
+		    } else {
+				deltaX = 0;
 		    }
 		} else 
         {
 			// for touchscreen input
-		    if(Input.touchCount == 1)
-			    processTouchInput();
+			processTouchInput();
 		}
         
         // Range is -10..0, widened to -11.5..0 on screens narrower than 800 px.

@@ -89,8 +89,8 @@ public class Translate : MonoBehaviour {
 	public TextMesh LanlazoSplashText;
 	
     /// <summary>
-    /// Static, so it outlives this component; Localize uses Add, so filling the same key twice in
-    /// one process throws.
+    /// Static, so it outlives this component; Localize sets each key, so filling it again in one
+    /// process replaces the texts.
     /// </summary>
     public static Dictionary<string, string> words = new Dictionary<string, string>();
 
@@ -104,6 +104,7 @@ public class Translate : MonoBehaviour {
         AndroidJavaObject locale = cls.CallStatic<AndroidJavaObject>( "getDefault" );
         AndroidJavaObject usLocale = cls.GetStatic<AndroidJavaObject>( "US" );
         string languageCode = locale.Call<string>( "getDisplayLanguage", usLocale );
+        usLocale.Dispose(); locale.Dispose(); cls.Dispose();
 
         return languageCode;
     }
@@ -118,6 +119,7 @@ public class Translate : MonoBehaviour {
         AndroidJavaObject locale = cls.CallStatic<AndroidJavaObject>( "getDefault" );
         AndroidJavaObject usLocale = cls.GetStatic<AndroidJavaObject>( "US" );
         string languageCode = locale.Call<string>( "getDisplayLanguage", usLocale );
+        usLocale.Dispose(); locale.Dispose(); cls.Dispose();
 
         try
         {
@@ -243,7 +245,7 @@ public class Translate : MonoBehaviour {
         Debug.Log("Localize foreach ");
         foreach (string setting in settings)
         {
-            words.Add(setting, ini.GetSetting(language, setting));
+            words[setting] = ini.GetSetting(language, setting);
         }
         Debug.Log("Localize foreach  fin");
         SetWords();

@@ -674,8 +674,9 @@ namespace TalriNix.SDK
 				ret = nativeProfileNewProfile(nameUtf);			
 			}	else
 			{
-				return ret = -1;
+				ret = -1;
 			}	
+			Marshal.FreeHGlobal(nameUtf);
 			return ret;
 		}
 		
@@ -1324,6 +1325,7 @@ namespace TalriNix.SDK
 
 		public static string getSKUByProductIndex(int index)
 		{   
+			if (!Available()) return string.Empty;
 			IntPtr ptrSKU = nativeGetSKUByProductIndex(index);
 			if(ptrSKU == System.IntPtr.Zero)
 				return string.Empty;
@@ -1453,6 +1455,7 @@ namespace TalriNix.SDK
         private static extern void nativeSocialNetworkInvite(int network, IntPtr userId, IntPtr InvMessage, bool progressBar, bool ErrorMessage);
         public static void profileSocialNetworkInvite(int network, string message, bool progressBar, bool ErrorMessage, SNUser user)
         {
+            if (!Available()) return;
             IntPtr user_id_ptr = Tools.Utils.StringToUtf(user.id);
             IntPtr message_ptr = Tools.Utils.StringToUtf(message);
             nativeSocialNetworkInvite(network, user_id_ptr, message_ptr, progressBar, ErrorMessage);
@@ -1584,7 +1587,9 @@ namespace TalriNix.SDK
           if(!Available() || Application.platform != RuntimePlatform.Android)
             return string.Empty;
           IntPtr key_ptr =  Marshal.StringToHGlobalAnsi(key);
-          return Marshal.PtrToStringAnsi(nativeGetManifestMetadata(key_ptr));
+          string value = Marshal.PtrToStringAnsi(nativeGetManifestMetadata(key_ptr));
+          Marshal.FreeHGlobal(key_ptr);
+          return value;
         }
 
 
@@ -1649,6 +1654,7 @@ namespace TalriNix.SDK
         private static extern bool nativeIsPromocodeSupported();
         public static bool IsPromocodeSupported()
         {
+            if (!Available()) return false;
             return nativeIsPromocodeSupported();
         }
 
@@ -1657,6 +1663,7 @@ namespace TalriNix.SDK
         private static extern void NativeShowPromocodeForm();
         public static void ShowPromocodeForm()
         {
+            if (!Available()) return;
             NativeShowPromocodeForm();
         }
 
@@ -1665,6 +1672,7 @@ namespace TalriNix.SDK
         private static extern bool nativeIsBonusesSupported();
         public static bool IsBonusesSupported()
         {
+            if (!Available()) return false;
             return nativeIsBonusesSupported();
         }
 
@@ -1673,6 +1681,7 @@ namespace TalriNix.SDK
         private static extern void nativeCheckBonuses(int num);
         public static void CheckBonuses(int num)
         {
+            if (!Available()) return;
             nativeCheckBonuses(num);
         }
 				
@@ -1692,7 +1701,7 @@ namespace TalriNix.SDK
         private static extern IntPtr nativePromotionInfoReadString(int productId);
        	public static PromotionInfo PromotionInfoReadString(int productId)
         {
-
+			if (!Available()) return new PromotionInfo();
 			IntPtr p = nativePromotionInfoReadString(productId);
 			
             PromotionInfoRaw raw =
@@ -1714,6 +1723,7 @@ namespace TalriNix.SDK
         private static extern void nativeSetBonusesCB(ProfileManager.internalBonusesDelegate del);
         internal static void SetBonusesCB(ProfileManager.internalBonusesDelegate del)
         {
+            if (!Available()) return;
             nativeSetBonusesCB(del);
         }
 
@@ -1721,6 +1731,7 @@ namespace TalriNix.SDK
         private static extern void nativeSetGetServerTimeCB(ProfileManager.GetServerTimeDelegate del);
         public static void SetGetServerTimeCB(ProfileManager.GetServerTimeDelegate del)
         {
+            if (!Available()) return;
             nativeSetGetServerTimeCB(del);
         }
 
@@ -1728,6 +1739,7 @@ namespace TalriNix.SDK
         private static extern void nativeGetServerTime(int network);
         public static void GetServerTime(ProfileManager.SocialNetworkProfiler network)
         {
+            if (!Available()) return;
             nativeGetServerTime((int)network);
         }
 

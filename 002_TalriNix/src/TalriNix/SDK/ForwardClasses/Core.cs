@@ -29,6 +29,7 @@ namespace TalriNix.SDK.ForwardClasses {
             if (result != HC_RESULT_OK) {
                 throw new Exception("[Core::deinit] failed with " + result);
             }
+            initialized_ = false;
         }
 
         public static void loadLibs()
@@ -36,6 +37,7 @@ namespace TalriNix.SDK.ForwardClasses {
            if (Application.isEditor) return;
            AndroidJavaClass jc = new AndroidJavaClass("com.rensafen.unity.LibraryLoader");
            jc.CallStatic("load");
+           jc.Dispose();
 	}
 
 

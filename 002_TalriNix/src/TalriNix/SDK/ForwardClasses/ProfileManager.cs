@@ -211,6 +211,7 @@ namespace TalriNix.SDK.ForwardClasses
             get_scores_result_(error, p, n, r);
         }
 
+        [AOT.MonoPInvokeCallback(typeof(LoadInternalDelegate))]
         private static void loadCallback(IntPtr ptr)
 		{
 			Debug.Log("[UNITY] load callback");
@@ -227,6 +228,7 @@ namespace TalriNix.SDK.ForwardClasses
 		/// The returned buffer is allocated by the native allocator and not released here, so
 		/// native code owns it once returned.
 		/// </summary>
+		[AOT.MonoPInvokeCallback(typeof(SaveInternalDelegate))]
 		private static IntPtr saveCallback()
 		{
 			Debug.Log("[UNITY] save callback");
@@ -246,6 +248,7 @@ namespace TalriNix.SDK.ForwardClasses
 			return writer.ptr();
 		}
 
+		[AOT.MonoPInvokeCallback(typeof(LoadInternalDelegate))]
 		private static void loadFromServerCallback(IntPtr ptr)
 		{
 			Debug.Log("[UNITY] load from server callback");
@@ -264,6 +267,7 @@ namespace TalriNix.SDK.ForwardClasses
 		/// Sync flow: with no server save the local one is uploaded, otherwise the server copy is
 		/// fetched and loadFromServerCallback decides.
 		/// </summary>
+		[AOT.MonoPInvokeCallback(typeof(BoolParamDelegate))]
 		private static void isServerSaveExistsCallback(bool exists)
 		{
 			if (!exists)

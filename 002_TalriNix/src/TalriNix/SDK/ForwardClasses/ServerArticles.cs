@@ -72,7 +72,7 @@ namespace TalriNix.SDK.ForwardClasses {
             if (Application.isEditor) { return; }
             if (!Core.Initialized()) return;
 
-            if (Initialized)
+            if (!Initialized)
                 return;
 
             // This call and the calls below always use channel 0, whatever channel init was given.
@@ -83,7 +83,7 @@ namespace TalriNix.SDK.ForwardClasses {
             if (Application.isEditor) { return; }
             if (!Core.Initialized()) return;
 
-            if (Initialized)
+            if (!Initialized)
                 return;
 
             Natives.serverArticlesHideButton(0);

@@ -211,7 +211,7 @@ namespace TalriNix.SDK.UnitySDK
             }
 
             string port = Properties.Get("PORT_ID", string.Empty);
-            if (port == null) { //if port == null , port =option
+            if (string.IsNullOrEmpty(port)) { //if port is not set, port =option
                 port = "555"; 
             }//if
             // Example: PORT_ID 7, GAME_ID g1, PROD_ID p, PROV_ID v, version 1.2 and an 800x480

@@ -168,7 +168,7 @@ namespace TalriNix.SDK.UnitySDK
                     }
 
                     // complete
-                    if (key == "eop")
+                    if (us.Substring(0, splitPos) == "eop")
                     {
                         break;
                     }
@@ -176,9 +176,8 @@ namespace TalriNix.SDK.UnitySDK
                     // setting
                     key = us.Substring(0, splitPos);
                     // The value starts two characters after the colon, skipping ": ". "a: b" gives
-                    // key "a" and value "b". A record ending right at the colon makes Substring
-                    // throw, which ends reading.
-                    value = us.Substring(splitPos + 2, us.Length - splitPos - 2);
+                    // key "a" and value "b". A record ending right at the colon has an empty value.
+                    value = us.Length < splitPos + 2 ? string.Empty : us.Substring(splitPos + 2, us.Length - splitPos - 2);
 
                     List<string> ls = new List<string>();
                     ls.Add(string.Format("{0}", count));
