@@ -24,8 +24,6 @@ public class AdsSdk : MonoBehaviour
 	AdsSdkBridge CreateSdkBridge ()
 	{
 		AdsSdkBridge bridge = null;
-		if (bridge != null)
-			return bridge;
 		#if UNITY_ANDROID
 		{
 			var bridgeAndroid = new AdsSdkBridgeAndroid();

@@ -16,8 +16,8 @@ public class GoogleBuy : MonoBehaviour {
 		// Java callbacks reach this object by this name, so it must stay unchanged.
 		name="GooglePay" ;
 		DontDestroyOnLoad(this);
-		AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.talrinix.game.MainActivity");
-		AndroidJavaObject ajo = cls_UnityPlayer.CallStatic<AndroidJavaObject>("GetActivity");
+		AndroidJavaClass cls_MainActivity = new AndroidJavaClass("com.talrinix.game.MainActivity");
+		AndroidJavaObject activity = cls_MainActivity.CallStatic<AndroidJavaObject>("GetActivity");
        
 		Debug.Log("IAB Construct" );
 		IABC = new AndroidJavaClass("com.talrinix.game.MainActivity");

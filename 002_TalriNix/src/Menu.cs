@@ -302,7 +302,7 @@ public class Menu : MonoBehaviour {
 	public static Collider CurCollider;
 	public WHandlerImpl handlerImpl;
 	public GameObject banner;
-	public static object SynapsyLosk;
+	public static object SynapsyLock;
 	public static List<int> SynapsyProducts;
 	public static bool SynapsyUpdate;
 	public static DateTime BannerTime;
@@ -498,7 +498,7 @@ public class Menu : MonoBehaviour {
 		Input.multiTouchEnabled = true;
 		Menu.SynapsyUpdate = false;
 		Menu.NextBannerTime = 120;
-		Menu.SynapsyLosk = new object();
+		Menu.SynapsyLock = new object();
 		Menu.SynapsyProducts = new List<int>();
 		appUserID = "ZD" + SystemInfo.deviceUniqueIdentifier;
 		is_iOS = false;
@@ -508,7 +508,7 @@ public class Menu : MonoBehaviour {
 		_lang = Application.systemLanguage.ToString();
 		Banners.other_key = PlayerPrefs.GetInt("other_key");
 		JCar.credits = PlayerPrefs.GetInt("Coins");
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		last_window = main_menu;
 		IsSuperSonic = false;
@@ -686,9 +686,9 @@ public class Menu : MonoBehaviour {
 		FillCollectionOfWindowsWhereuserCantCallJbHelp();
 		
 		#region Lanlazo callback
-		var tmzAndroidObject = GameObject.Find("LanlazoAndroidObject");
-		if( tmzAndroidObject != null ) {
-			var lanlazoAndroidInterface = tmzAndroidObject.GetComponent<LanlazoManager>();
+		var lanlazoAndroidObject = GameObject.Find("LanlazoAndroidObject");
+		if( lanlazoAndroidObject != null ) {
+			var lanlazoAndroidInterface = lanlazoAndroidObject.GetComponent<LanlazoManager>();
 			lanlazoAndroidInterface.grantSku += myGrantSkuCallback;
 		}
 		#endregion
@@ -809,7 +809,7 @@ public class Menu : MonoBehaviour {
 
 	void ChangeScreenScale() {
 		var needed = 6.0f;
-		var aspect = (float) Screen.width / (float) Screen.height;
+		var aspect = (float) Screen.width / Screen.height;
 		if (aspect < 1.4f) {
 			needed = 6.0f;
 		}else {
@@ -1431,8 +1431,7 @@ public class Menu : MonoBehaviour {
 
 	public string DoTranslateWrap( string _key ) {
 		if (Translate.words.ContainsKey(_key)) {
-			string res = Translate.words[_key].Replace("^", "\n");
-			return res;
+			return Translate.words[_key].Replace("^", "\n");
 		}else {
 			return "error";
 		}
@@ -1440,8 +1439,7 @@ public class Menu : MonoBehaviour {
 
 	public string DoTranslateAchievs( string _key, int ach_id ) {
 		if (Translate.words.ContainsKey(_key)) {
-			string res = Translate.words[_key].Replace("[x]", achievements_max_points[ach_id].ToString());
-			return res;
+			return Translate.words[_key].Replace("[x]", achievements_max_points[ach_id].ToString());
 		}else {
 			return "error";
 		}
@@ -1625,9 +1623,9 @@ public class Menu : MonoBehaviour {
 			DateTime lastDateTime;
 			if (DateTime.TryParse(lastTime, out lastDateTime)) {
 				int fuel_reserve = 0;
-				var millSecFromLastGameTs = (int) (DateTime.Now - lastDateTime).TotalMinutes;
-				if (millSecFromLastGameTs > 0) {
-					Debug.Log("fuel_time:" + millSecFromLastGameTs + " " + lastDateTime.ToLongTimeString() + " " + DateTime.Now.ToLongTimeString());
+				var minutesFromLastGame = (int) (DateTime.Now - lastDateTime).TotalMinutes;
+				if (minutesFromLastGame > 0) {
+					Debug.Log("fuel_time:" + minutesFromLastGame + " " + lastDateTime.ToLongTimeString() + " " + DateTime.Now.ToLongTimeString());
 					PlayerPrefs.SetString("fuel_time", DateTime.Now.ToString());
 					fuel_reserve = (int) (DateTime.Now - lastDateTime).TotalMinutes * fuel_add_per_min;
 					Debug.Log("fuel_time update:" + fuel_reserve);
@@ -1659,7 +1657,7 @@ public class Menu : MonoBehaviour {
 		fuel_max = MaxFuelForCurrentLevel(); // Max fuel count, depends on max pass level
         
 		int fuel_now = PlayerPrefs.GetInt("global_fuel");
-		float lx = Mathf.Clamp((float) fuel_now / (float) fuel_max, 0.0f, 1.0f);
+		float lx = Mathf.Clamp((float) fuel_now / fuel_max, 0.0f, 1.0f);
 		fuel_bar_line.localScale = new Vector3(lx, 1.0f, 1.0f);
 		if (fuel_buy_window.activeSelf) { // Panel with "ADD" buttons
 			fuel_global_label.text = Mathf.Clamp(fuel_now / 100, 0, fuel_max / 100) + " / " + (fuel_max / 100);
@@ -1791,7 +1789,7 @@ public class Menu : MonoBehaviour {
 		TimeAtLastFrame = currentTime;
 
 		if( Menu.SynapsyUpdate ) {
-			lock (Menu.SynapsyLosk) {
+			lock (Menu.SynapsyLock) {
 				foreach( var prod in Menu.SynapsyProducts ){
 					Addcoins(prod);
 					Menu.NeedUpdate = true;
@@ -2270,8 +2268,7 @@ public class Menu : MonoBehaviour {
 			}
 		}
 		if (PlayerPrefs.HasKey("DonateCoinsPref")){
-			int coins = 0;
-			coins = PlayerPrefs.GetInt("DonateCoinsPref");
+			int coins = PlayerPrefs.GetInt("DonateCoinsPref");
 			PlayerPrefs.SetInt("DonateCoinsPref", 0);
 			if (coins != 0){
 
@@ -2604,25 +2601,25 @@ public class Menu : MonoBehaviour {
 
 	public void Share( string type_social ) {
 		PlayerPrefs.Save();
-		string text1 = "Zombie Derby";
-		string text2 = "https://play.google.com/store/apps/details?id=com.talrinix.game.zombiederby";
+		string title = "Zombie Derby";
+		string url = "https://play.google.com/store/apps/details?id=com.talrinix.game.zombiederby";
 		if (is_iOS) {//ios
-			text2 = "i_os_url";
+			url = "i_os_url";
 		}
-		string text3 = "http://media.example/images/zombie_derby_logo.jpg";
-		string text4 = "I`ve killed " + PlayerPrefs.GetInt("ach_1") + " zombies in Zombie Derby and gained the " + GetRank() + " rank. Try to beat my score!";
+		string image = "http://media.example/images/zombie_derby_logo.jpg";
+		string message = "I`ve killed " + PlayerPrefs.GetInt("ach_1") + " zombies in Zombie Derby and gained the " + GetRank() + " rank. Try to beat my score!";
 		string lang = Application.systemLanguage.ToString();
 		if ((lang == "Russian") || (lang == "Ukrainian")) {
-			text4 = "Я уничтожил " + PlayerPrefs.GetInt("ach_1") + " зомби в игре Zombie Derby и достиг звания " + GetRank() + ". Попробуй побить мой рекорд!";
+			message = "Я уничтожил " + PlayerPrefs.GetInt("ach_1") + " зомби в игре Zombie Derby и достиг звания " + GetRank() + ". Попробуй побить мой рекорд!";
 		}
 		if (type_social == "vk") {
-			Application.OpenURL("http://vk.com/share.php?url=" + WWW.EscapeURL(text2) + "&title=" + WWW.EscapeURL(text1) + "&description=" + WWW.EscapeURL(text4) + "&image=" + WWW.EscapeURL(text3));
+			Application.OpenURL("http://vk.com/share.php?url=" + WWW.EscapeURL(url) + "&title=" + WWW.EscapeURL(title) + "&description=" + WWW.EscapeURL(message) + "&image=" + WWW.EscapeURL(image));
 		}else {
 			if (type_social == "fb") {
-				Application.OpenURL("http://www.facebook.com/sharer/sharer.php?u=" + WWW.EscapeURL(text2));
+				Application.OpenURL("http://www.facebook.com/sharer/sharer.php?u=" + WWW.EscapeURL(url));
 			}else {
 				if (type_social == "twitter") {
-					Application.OpenURL("http://twitter.com/intent/tweet?url=" + WWW.EscapeURL(text2) + "&text=" + WWW.EscapeURL(text1 + " - " + text4) + "&related=ZombieDerby");
+					Application.OpenURL("http://twitter.com/intent/tweet?url=" + WWW.EscapeURL(url) + "&text=" + WWW.EscapeURL(title + " - " + message) + "&related=ZombieDerby");
 				}else {
 					if (type_social == "rss") {
 						TalriNix.SDK.Natives.serverArticleShow(0);
@@ -3041,7 +3038,7 @@ public class Menu : MonoBehaviour {
 			if (TalriNix.SDK.Properties.Get("SYNPRDCTS", string.Empty) != string.Empty){
 				TalriNix.SDK.ForwardClasses.Analytics.Track("iap_ok", "synapsy," + product + "," + SYNAPSY_PRICE[product]);
 			}
-			lock (Menu.SynapsyLosk) {
+			lock (Menu.SynapsyLock) {
 				Menu.SynapsyProducts.Add(product);
 				Menu.SynapsyUpdate = true;
 			}
@@ -4163,7 +4160,7 @@ public class Menu : MonoBehaviour {
 		}
 	}
 
-	public void AnalyticsForUpgraqde( string name, int level ) {
+	public void AnalyticsForUpgrade( string name, int level ) {
 		string car_name = GetCarNameByID(current_car_id) + "=upgrade" + level;
 		TalriNix.SDK.ForwardClasses.Analytics.Track(name, car_name);
 	}

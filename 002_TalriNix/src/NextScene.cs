@@ -13,7 +13,7 @@ public class NextScene : MonoBehaviour {
 
 	private float period = 0.5f;
 	private float temp_period = 0;
-	private bool f = false;
+	private bool loadRequested = false;
 
 	void FixedUpdate () {
 		temp_period += Time.deltaTime;
@@ -21,8 +21,8 @@ public class NextScene : MonoBehaviour {
 			Debug.Log ("loadnext");
 			// The flag keeps the load from being requested again on later fixed steps before the
 			// scene switches.
-			if(f){return;}
-			f = true;
+			if(loadRequested){return;}
+			loadRequested = true;
 			Application.LoadLevel("logo");
 		}
 	}

@@ -109,10 +109,10 @@ public class SDKMain : MonoBehaviour {
 	/// <summary>
 	/// The month and week positions are stored in the nam and rec slots, not pos.
 	/// </summary>
-	public static void onSubmitScoresResult( int error_code, int global_pos, int mounth_pos, int week_pos )//отправка инфы о новом рекорде
+	public static void onSubmitScoresResult( int error_code, int global_pos, int month_pos, int week_pos )//отправка инфы о новом рекорде
 	{
 		pos[10] = global_pos.ToString();
-		nam[10] = mounth_pos.ToString();
+		nam[10] = month_pos.ToString();
 		rec[10] = week_pos.ToString();
 	}
 	public static void onGetScoresResult(int error_code, int[] positions, string[] names, long[] records )//запрос топа

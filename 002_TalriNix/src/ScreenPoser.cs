@@ -28,7 +28,6 @@ public class ScreenPoser : MonoBehaviour {
 
 	private void updatePosition() {
 		Vector3 v;
-		v = new Vector3();
 
 		switch (CurPos) {
 		case Position.Top:

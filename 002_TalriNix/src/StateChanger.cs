@@ -7,7 +7,7 @@ using UnityEngine;
 public class StateChanger : MonoBehaviour {
     public static bool Adinit;
     public static bool ShowBanners;
-    public static bool ShowBanners2;
+    public static bool ServerADRunning;
     public GameObject SDKServerADObj;
     
     private AdMob BannerCmp;
@@ -18,7 +18,7 @@ public class StateChanger : MonoBehaviour {
         Adinit = false;
         ShowBanners = false;
         // Starting as true means the first frame with Adinit false calls serverADStop once.
-        ShowBanners2 = true;
+        ServerADRunning = true;
 		BannerCmp = GetComponent<AdMob>();
 		DontDestroyOnLoad(this);
 		DontDestroyOnLoad(SDKServerADObj);
@@ -92,11 +92,11 @@ public class StateChanger : MonoBehaviour {
         }
         // Edge-triggered: server ads are stopped once on the change to Adinit false, and the flag
         // rearms when Adinit turns true again.
-        if (Adinit && !ShowBanners2) {
-            ShowBanners2 = true;
-        } else if (!Adinit && ShowBanners2) {
+        if (Adinit && !ServerADRunning) {
+            ServerADRunning = true;
+        } else if (!Adinit && ServerADRunning) {
             TalriNix.SDK.Natives.serverADStop(1);
-            ShowBanners2 = false;
+            ServerADRunning = false;
         }
         // The AdMob banner is also hidden while the final window is active or other_key is 329.
         if (ShowBanners && !Banners.final_window_Active && Banners.other_key != 329)

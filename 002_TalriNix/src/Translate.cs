@@ -98,15 +98,15 @@ public class Translate : MonoBehaviour {
     /// Returns the English display name of the default Java locale's language, such as "Russian",
     /// not an ISO code. It works only on the Android runtime.
     /// </summary>
-    public static string GetApplicationSystemLanguageCode()
+    public static string GetApplicationSystemLanguageName()
     {
         AndroidJavaClass cls = new AndroidJavaClass( "java/util/Locale" );
         AndroidJavaObject locale = cls.CallStatic<AndroidJavaObject>( "getDefault" );
         AndroidJavaObject usLocale = cls.GetStatic<AndroidJavaObject>( "US" );
-        string languageCode = locale.Call<string>( "getDisplayLanguage", usLocale );
+        string languageName = locale.Call<string>( "getDisplayLanguage", usLocale );
         usLocale.Dispose(); locale.Dispose(); cls.Dispose();
 
-        return languageCode;
+        return languageName;
     }
     /// <summary>
     /// Enum.Parse is case-sensitive, so a display name with no matching SystemLanguage member gives
@@ -118,12 +118,12 @@ public class Translate : MonoBehaviour {
         AndroidJavaClass cls = new AndroidJavaClass( "java/util/Locale" );
         AndroidJavaObject locale = cls.CallStatic<AndroidJavaObject>( "getDefault" );
         AndroidJavaObject usLocale = cls.GetStatic<AndroidJavaObject>( "US" );
-        string languageCode = locale.Call<string>( "getDisplayLanguage", usLocale );
+        string languageName = locale.Call<string>( "getDisplayLanguage", usLocale );
         usLocale.Dispose(); locale.Dispose(); cls.Dispose();
 
         try
         {
-            retVal = (SystemLanguage)Enum.Parse( typeof( SystemLanguage ), languageCode );
+            retVal = (SystemLanguage)Enum.Parse( typeof( SystemLanguage ), languageName );
         }
         catch
         {
@@ -135,17 +135,15 @@ public class Translate : MonoBehaviour {
         Debug.Log("Translate");
         IniParser ini = new IniParser();
         languages = ini.EnumSections();
-	    string system_lang = GetApplicationSystemLanguageCode();
+	    string system_lang = GetApplicationSystemLanguageName();
         string SSLSTLocalized = String.Empty;
 
         // Takes only the first character after "Android OS " as the major version. "Android OS
         // 4.4.2 / API-19" gives 4, and a two-digit major such as 10 gives 1. A non-digit first
         // character makes Convert.ToInt32 throw and ends Start early.
-        int osValue = 0;
         string osPart = SystemInfo.operatingSystem; 
         osPart = osPart.Replace("Android OS ", string.Empty);
-        string osFinPart = osPart[0].ToString();
-        osValue = Convert.ToInt32(osFinPart);
+        int osValue = Convert.ToInt32(osPart[0].ToString());
 
         Debug.Log("AndroidOS = " + SystemInfo.operatingSystem);
         Debug.Log("AndroidOS fin = " + osValue);
@@ -231,7 +229,7 @@ public class Translate : MonoBehaviour {
             }
         }
         // The news button is shown only when SARTEN0 is non-empty.
-        rss_button.SetActive(TalriNix.SDK.Properties.Get("SARTEN0", String.Empty) == String.Empty ? false : true);
+        rss_button.SetActive(TalriNix.SDK.Properties.Get("SARTEN0", String.Empty) != String.Empty);
     }
 
     /// <summary>

@@ -8,7 +8,7 @@ public class ZDTrialPay : MonoBehaviour
 {
 	private const string VIC = "YOUR_TRIALPAY_VIC";
 	private const string TOUCH_POINT = "coins";
-	private static ITrialpayIntegration TrialPlay;
+	private static ITrialpayIntegration trialpay;
 	
     /// <summary>
     /// Centred half-screen box using integer division. For 800x480 it is x 200, y 120, w 400, h
@@ -25,13 +25,13 @@ public class ZDTrialPay : MonoBehaviour
 
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			TrialPlay = TrialpayIntegration.getInstance();
-			TrialPlay.setSid(SystemInfo.deviceUniqueIdentifier);
+			trialpay = TrialpayIntegration.getInstance();
+			trialpay.setSid(SystemInfo.deviceUniqueIdentifier);
 			// Trialpay calls back through SendMessage on this GameObject's name, so renaming the
 			// object stops TrialpayMessage being called.
-			TrialPlay.registerUnitySendMessage(this.name, "TrialpayMessage");
-			TrialPlay.registerVic(TOUCH_POINT, VIC);
-			TrialPlay.enableBalanceCheck();
+			trialpay.registerUnitySendMessage(this.name, "TrialpayMessage");
+			trialpay.registerVic(TOUCH_POINT, VIC);
+			trialpay.enableBalanceCheck();
 		}
 	}
 	
@@ -44,7 +44,7 @@ public class ZDTrialPay : MonoBehaviour
 	{
 		if(message == "balance_update") 
 		{
-			int newBalance = TrialPlay.withdrawBalance(TOUCH_POINT);
+			int newBalance = trialpay.withdrawBalance(TOUCH_POINT);
 			Debug.Log("TrialpayMessage = balance_update : " + newBalance);
             JCar.credits += newBalance;
             if (JCar.credits > Menu.max_coins)
@@ -58,13 +58,13 @@ public class ZDTrialPay : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Works only on Android, where Start has already assigned TrialPlay.
+	/// Works only on Android, where Start has already assigned trialpay.
 	/// </summary>
 	public static void Show() 
 	{	
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			TrialPlay.open(TOUCH_POINT);
+			trialpay.open(TOUCH_POINT);
 		}
 	}
 }

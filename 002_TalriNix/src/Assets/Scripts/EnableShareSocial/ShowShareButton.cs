@@ -7,7 +7,7 @@ namespace Assets.Scripts.EnableShareSocial
 	public static class ShowShareButton
 	{
 		public static bool Show() {
-			string lang = Translate.GetApplicationSystemLanguageCode();
+			string lang = Translate.GetApplicationSystemLanguageName();
 			string flags = TalriNix.SDK.Properties.Get((lang == "Russian" || lang == "Ukrainian") ? "SSLSTRU" : "SSLST", string.Empty);
 			return flags.Trim('0') != string.Empty;
 		}
