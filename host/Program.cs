@@ -15,12 +15,12 @@ namespace Host
 {
 	public static class Program
 	{
-		/// <summary>The game's folder, 002_TalriNix, above the running program.</summary>
+		/// <summary>The game's folder, src, above the running program.</summary>
 		public static string Root()
 		{
 			for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
-				if (Directory.Exists(Path.Combine(dir, "002_TalriNix"))) return Path.Combine(dir, "002_TalriNix");
-			return "002_TalriNix";
+				if (Directory.Exists(Path.Combine(dir, "src"))) return Path.Combine(dir, "src");
+			return "src";
 		}
 
 		public static int Main(string[] args) { return Run(args, Console.In, Console.Out); }
