@@ -646,19 +646,19 @@ public class Menu : MonoBehaviour {
 			RssButton.SetActive(true);
 		}
 
-		if ( TalriNix.SDK.Natives.isExternalNetworkURLAvailable(1)) {
+		if ( TalriNix.SDK.Natives.isExternalNetworkURLAvailable(TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetwork.EXTERNAL_NETWORK_FACEBOOK)) {
 			FbButton.SetActive(true);
 		}else {
 			FbButton.SetActive(false);
 		}
 
-		if ( TalriNix.SDK.Natives.isExternalNetworkURLAvailable(2)) {
+		if ( TalriNix.SDK.Natives.isExternalNetworkURLAvailable(TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetwork.EXTERNAL_NETWORK_TWITTER)) {
 			TwButton.SetActive(true);
 		}else {
 			TwButton.SetActive(false);
 		}
 
-		if ( TalriNix.SDK.Natives.isExternalNetworkURLAvailable(0)) {
+		if ( TalriNix.SDK.Natives.isExternalNetworkURLAvailable(TalriNix.SDK.ForwardClasses.ProfileManager.SocialNetwork.EXTERNAL_NETWORK_VKONTAKTE)) {
 			VKButton.SetActive(true);
 		}else {
 			VKButton.SetActive(false);

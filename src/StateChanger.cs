@@ -95,7 +95,7 @@ public class StateChanger : MonoBehaviour {
         if (Adinit && !ServerADRunning) {
             ServerADRunning = true;
         } else if (!Adinit && ServerADRunning) {
-            TalriNix.SDK.Natives.serverADStop(1);
+            TalriNix.SDK.Natives.serverADStop((int)TalriNix.SDK.ForwardClasses.ServerAD.BannerType.BANNER_TYPE_FULLSCREEN);
             ServerADRunning = false;
         }
         // The AdMob banner is also hidden while the final window is active or other_key is 329.

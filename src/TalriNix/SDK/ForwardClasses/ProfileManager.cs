@@ -36,7 +36,7 @@ namespace TalriNix.SDK.ForwardClasses
         public delegate bool SynchComparatorDelegate(byte[] server_data);
 
         public delegate void GetScoresResultDelegate(int error, int[] positions, string[] names, long[] records);
-        public delegate void SubmitScoresResultDelegate(int error, int global_pos, int mounth_pos, int week_pos);
+        public delegate void SubmitScoresResultDelegate(int error, int global_pos, int month_pos, int week_pos);
 
         /// <summary>
         /// Only one pending request of each kind is tracked: a second getServerScores or
@@ -57,7 +57,7 @@ namespace TalriNix.SDK.ForwardClasses
         public delegate void BoolParamDelegate(bool flag);
         public delegate void LoadInternalDelegate(System.IntPtr ptr);
         public delegate System.IntPtr SaveInternalDelegate();
-        public delegate void SubmitScoresInternalDelegate(int error, int record_id, int global_pos, int mounth_pos, int week_pos);
+        public delegate void SubmitScoresInternalDelegate(int error, int record_id, int global_pos, int month_pos, int week_pos);
         public delegate void GetScoresInternalDelegate(int error, System.IntPtr positions, System.IntPtr names, System.IntPtr records);
 
         /// <summary>
@@ -180,10 +180,10 @@ namespace TalriNix.SDK.ForwardClasses
 		/// argument is dropped.
 		/// </summary>
 		[AOT.MonoPInvokeCallback(typeof(SubmitScoresInternalDelegate))]
-        private static void submitScoresCallback(int error, int record_id, int global_pos, int mounth_pos, int week_pos)
+        private static void submitScoresCallback(int error, int record_id, int global_pos, int month_pos, int week_pos)
         {
 			// Throws if no submitServerScores call has set a result delegate yet.
-			submit_scores_result_(error, global_pos, mounth_pos, week_pos);
+			submit_scores_result_(error, global_pos, month_pos, week_pos);
         }
 
         [AOT.MonoPInvokeCallback(typeof(GetScoresInternalDelegate))]
